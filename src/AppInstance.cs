@@ -1,0 +1,23 @@
+using UnityEngine;
+using AssemblyCSharp;
+using TalriRix.Util;
+
+public class AppInstance : MonoBehaviour
+{
+    public AppInstance()
+    {
+    }
+
+    private void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+    private void OnDestroy()
+    {
+        ApplicationModel.OnDestroy();
+    }
+    private void OnApplicationQuit()
+    {
+        ApplicationModel.OnApplicationQuit();
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class BallController : MonoBehaviour 
+{
+   
+
+	public BallController() 
+	{
+	}
+	
+	
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+        Debug.Log(gameObject.transform.localScale);
+        Animation anim = gameObject.GetComponent<Animation>();
+        anim.Play("001");
+    }
+}

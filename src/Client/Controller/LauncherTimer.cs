@@ -1,0 +1,21 @@
+using UnityEngine;
+using Client.UI.Model;
+using Client.Util;
+
+namespace Client.Controller
+{
+    public class LauncherTimer : MonoBehaviour
+    {
+        private Counter _downloadCounter = new Counter(2.0f);
+
+        private void Update()
+        {
+            float timeDelta = Time.deltaTime;
+            if (_downloadCounter.Increase(timeDelta))
+            {
+                DownloadListModel.Instance.SynchronizeDownloadingInfo();
+                _downloadCounter.Reset();
+            }
+        }
+    }
+}

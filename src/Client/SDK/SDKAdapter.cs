@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace Client.SDK
+{
+	public class SDKAdapter  {
+
+        public SDKAdapter() {
+		}
+
+	    private static SDKAdapterInterface _instance = new MiVRSDKAdapter();
+        public static SDKAdapterInterface Instance
+        {
+		get {
+			return _instance;
+		}
+	}
+   }
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections.Generic;
+
+[AddComponentMenu("UI/Effects/Gradient")]
+public class Gradient : BaseMeshEffect
+{
+    [SerializeField] private Color32       topColor      = Color.white;
+    [SerializeField] private Color32       bottomColor   = Color.black;
+
+    public Gradient() 
+    { 
+    } 
+     
+    public void ModifyVertices(List<UIVertex>vertexList) 
+    { 
+         int count = vertexList.Count; 
+         if (count > 0) 
+         { 
+             float bottomY = vertexList[0].position.y; 
+             float topY = vertexList[0].position.y; 
+             for (int i = 1; i < count; i++) 
+             { 
+                 float y = vertexList[i].position.y; 
+                 if (y > topY) 
+                 { 
+                     topY = y; 
+                 } 
+                 else if (y < bottomY) 
+                 { 
+                     bottomY = y; 
+                 } 
+             } 
+ 
+             float height = topY - bottomY; 
+             for (int index = 0; index < count; index++) 
+             { 
+                 UIVertex neighborVertex = vertexList[index];    
+                 neighborVertex.color.a = (byte)(Mathf.Clamp01((neighborVertex.position.y - bottomY) / height) * 255);
+                 vertexList[index] = neighborVertex;
+             } 
+         } 
+     } 
+ 
+     public override void ModifyMesh (VertexHelper vh) 
+     { 
+         if (!IsActive()) 
+         { 
+             return;
+         } 
+ 
+         List<UIVertex> neighborVertexList = new List<UIVertex>();
+         vh.GetUIVertexStream(neighborVertexList); 
+          ModifyVertices(neighborVertexList); 
+          vh.Clear(); 
+          vh.AddUIVertexTriangleStream(neighborVertexList); 
+     } 
+} 

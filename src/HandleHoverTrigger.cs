@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class HandleHoverTrigger : EventTrigger
+{
+    private GameObject _bubble;
+    // Use this for initialization
+    void Start()
+    {
+        _bubble = transform.Find("ImgStatusBar/HandleBubble").gameObject;
+    }
+
+    public override void OnPointerEnter(PointerEventData eventData)
+    {
+        base.OnPointerDown(eventData);
+        if (null == _bubble)
+        {
+            return;
+        }
+        _bubble.SetActive(true);
+        if (InputManager.ControllerState != null)
+        {
+            HandleStatus.Instance.onStateChanged(InputManager.ControllerState.ConnectionState);
+        }
+    }
+
+    public override void OnPointerExit(PointerEventData eventData)
+    {
+        base.OnPointerDown(eventData);
+        if (null == _bubble)
+        {
+            return;
+        }
+        _bubble.SetActive(false);
+    }
+}
