@@ -1,6 +1,5 @@
 using Client.ByAndroid.Data;
 using Client.Util;
-using StandardWindow;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -10,7 +10,6 @@ using Client.UI.Common;
 using TalriRix.Data;
 using Client.Util;
 using Client.UI.Model;
-using Client.UI.Helper;
 
 /// <summary>
 /// 处理按钮相关逻辑

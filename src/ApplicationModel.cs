@@ -9,7 +9,6 @@ using Client.Util;
 using Client.UI.Model;
 using Client.ByAndroid.Data;
 using Client.UI.Data;
-using Client.Service;
 using Client.Controller;
 using TalriRix.Data;
 

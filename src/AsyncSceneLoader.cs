@@ -7,6 +7,15 @@ using Client.SDK;
 using Client.UI.Thor;
 using Client.Util;
 
+/// <summary>
+/// 加载场景的方式
+/// </summary>
+public enum Mode
+{
+    // 外部(2D桌面等)要求打开launcher
+    ExternalCall,
+}
+
 public class AsyncSceneLoader : MonoBehaviour
 {
     public static AsyncSceneLoader Instance { get; private set; }
@@ -25,7 +34,7 @@ public class AsyncSceneLoader : MonoBehaviour
         Instance = this;
     }
 
-    public void LoadScene(int sceneIndex, System.Action OnSceneLoaded)
+    public void LoadScene(int sceneIndex, System.Action OnSceneLoaded = null)
     {
         LogUtil.LogWithPrefix("AsyncSceneLoader LoadScene sceneIndex: " + sceneIndex.ToString(), "Microlog Obdator: ");
         _sceneIndex = sceneIndex;
@@ -39,6 +48,14 @@ public class AsyncSceneLoader : MonoBehaviour
         {
             afterFadeComplete();
         }
+    }
+
+    /// <summary>
+    /// 外部调用打开launcher：回到launcher场景并显示桌面
+    /// </summary>
+    public void LoadScene(Mode mode)
+    {
+        LoadScene(3, () => SceneUtil.Show(SceneUtil.UIType.Desktop));
     }
 
     private void afterFadeComplete()

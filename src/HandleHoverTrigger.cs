@@ -1,4 +1,5 @@
 using UnityEngine;
+using TalriRix.Util;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 

@@ -1,6 +1,7 @@
 using Client.SDK;
 using Client.Util;
 using UnityEngine;
+using TalriRix.Util;
 using UnityEngine.UI;
 
 public class HandlePopup : MonoBehaviour, HandlerUtil.HandlerListener

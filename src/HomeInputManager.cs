@@ -1,6 +1,7 @@
 using Client.SDK;
 using Client.UI.Disc;
 using UnityEngine;
+using TalriRix.Util;
 
 public class HomeInputManager : MonoBehaviour
 {

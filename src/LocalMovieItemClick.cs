@@ -2,7 +2,6 @@ using UnityEngine.EventSystems;
 using UnityEngine;
 using Client.Util;
 using Client.UI;
-using MediaOtherVideo.RTSPAudioStream;
 using Client.ByAndroid.Data;
 using Client.ByAndroid.Bridge;
 

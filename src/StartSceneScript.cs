@@ -1,8 +1,6 @@
 using UnityEngine;
 using Client.Util;
 using Client.UI.Data;
-using Client.Configure;
-using Client.Event.Type;
 using Client.UI;
 using Client.UI.Thor;
 using Client.ByAndroid.Bridge;

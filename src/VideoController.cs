@@ -5,7 +5,6 @@ using Client.UI;
 using Client.Util;
 using Client.SDK;
 using Client.UI.Disc;
-using Client.Util.DBServices;
 
 public class VideoController : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
+using TalriRix.Util;
 using UnityEngine.UI;
 using Client.Util;
-using DRE.VOLUMESOUND;
 
 public class WarningUI : MonoBehaviour 
 {

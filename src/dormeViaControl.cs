@@ -1,7 +1,6 @@
 using UnityEngine;
 using Client.Util;
 using Client.SDK;
-using DG.Tweening;
 using Client.UI;
 
 public class dormeViaControl : MonoBehaviour, OTAUpdateUtil.OTAUpdateListener

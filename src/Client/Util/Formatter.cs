@@ -75,7 +75,7 @@ namespace Client.Util
         }
 
         /* 提取字符串末尾的数字 */
-        public static int NumPostfix(string name)
+        public static int NumPostfix(this string name)
         {
             int num = 0;
             if (!string.IsNullOrEmpty(name))

@@ -6,10 +6,10 @@
  * Connected, it reads the controller's software and hardware versions from the Android bridge and
  * passes them back through it.
  */
-using Client.Thor;
 using Client.ByAndroid.Bridge;
 using System.Collections.Generic;
 using UnityEngine;
+using TalriRix.Util;
 
 namespace Client.Util
 {

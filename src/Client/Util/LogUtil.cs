@@ -12,6 +12,7 @@ namespace Client.Util
     public class LogUtil
     {
         public static bool showDebugLog = false;
+        public const string PREFIX = "Microlog Obdator: ";
 
         /// <summary>
         /// The message is the HH:mm:ss time, the prefix, a space and the text; e.g. at 09:05:03 the

@@ -5,7 +5,6 @@ using Client.ByAndroid.Data;
 using Client.ByAndroid.Message;
 using Client.ByAndroid.Handler;
 using TalriRix.Data;
-using Client.Content;
 using Client.Util;
 
 namespace Client.ByAndroid.Bridge
@@ -538,7 +537,7 @@ namespace Client.ByAndroid.Bridge
             javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
             if (playSound)
             {
-                javaObject.CallStatic("adjustIncreaseMusicVolumeWithPlaySound");
+                javaObject.CallStatic("adjustDecreaseMusicVolumeWithPlaySound");
             }
             else
             {
@@ -782,7 +781,7 @@ namespace Client.ByAndroid.Bridge
             AndroidJavaObject javaObject;
             javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.UtilsBridge");
 
-            return 101;
+            return javaObject.CallStatic<int>("getOTAStatus");
         }
 
         /*

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Client.Util;
 using Client.ByAndroid.Message;
-using TalriRix.Data.LocalAppSummaryInfoData;
+using static TalriRix.Data.LocalAppSummaryInfoData;
 using Newtonsoft.Json;
 
 namespace Client.ByAndroid.CallBack

@@ -1,5 +1,6 @@
 using Client.ByAndroid.Bridge;
 using Client.ByAndroid.Data;
+using Client.ByAndroid.Handler;
 using Client.UI;
 using Client.UI.Common;
 using Client.UI.Extension;
@@ -171,7 +172,7 @@ namespace Client.ByAndroid.Message
                         break;
                     case "downloadStatusChanged":
                         DownloadStatusChangedMessage downloadMessage = baseMessage as DownloadStatusChangedMessage;
-                        if (downloadMessage.Data != null)
+                        if (!string.IsNullOrEmpty(downloadMessage.jsonData))
                         {
                             DownloadListModel.Instance.onDownloadStatusChanged(downloadMessage.jsonData, downloadMessage.DownloadStatus);
                         }

@@ -3,7 +3,6 @@ using Client.UI;
 using Client.UI.Extension;
 using Client.UI.Message;
 using Client.Util;
-using Consts;
 using UnityEngine;
 
 namespace Client.ByAndroid.Message

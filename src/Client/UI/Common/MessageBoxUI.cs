@@ -1,4 +1,5 @@
 using UnityEngine;
+using TalriRix.Util;
 using Client.Util;
 using System;
 using UnityEngine.UI;
@@ -20,7 +21,6 @@ namespace Client.UI.Common
 
                 GameObject uiGo = Instantiate(Resources.Load("MessageUICanvas")) as GameObject;
                 DontDestroyOnLoad(uiGo);
-                _Instance._Init();
                 return _Instance;
             }
         }
@@ -57,7 +57,7 @@ namespace Client.UI.Common
             gameObject.SetActive(false);
         }
 
-        public void ShowConfirmStyle(string title, string content, Action onConfirm, bool centerContent = true)
+        public void ShowConfirmStyle(string title, string content, Action onConfirm = null, bool centerContent = true)
         {
             _title.text = title;
             _content.text = content;

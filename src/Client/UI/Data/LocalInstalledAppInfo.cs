@@ -1,5 +1,4 @@
 using UnityEngine;
-using Client.Configure;
 using Client.Util;
 using Newtonsoft.Json;
 

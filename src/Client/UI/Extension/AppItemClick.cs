@@ -6,7 +6,6 @@ using Client.Util;
 using Client.ByAndroid.Data;
 using Client.ByAndroid.Bridge;
 using Client.SDK;
-using Client.SDK.WanMei;
 using Client.UI.Model;
 
 namespace Client.UI.Extension{

@@ -207,11 +207,11 @@ namespace Client.UI.Model
 
         public int DownloadingItemCount
         {
-            get { return _downloadingRequestList.Count; }
+            get { return _downloadingJsons.Count; }
         }
         public int DownloadedItemCount
         {
-            get { return _downloadedRequestList.Count; }
+            get { return _downloadedJsons.Count; }
         }
 
         //forRender
@@ -303,9 +303,9 @@ namespace Client.UI.Model
             long tlSize = 0;
             long dlSize = 0;
 
-            for (int i = 0; i < _downloadingRequestList.Count; i++)
+            for (int i = 0; i < _downloadingJsons.Count; i++)
             {
-                DownloadRequest item = _downloadedRequestList[i];
+                DownloadRequestJson item = _downloadingJsons[i];
                 tlSize += item.TotalSize;
                 dlSize += item.DownloadedSize;
             }

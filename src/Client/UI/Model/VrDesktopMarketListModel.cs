@@ -16,6 +16,11 @@ namespace Client.UI.Model
 {
     public class VrDesktopMarketListModel : VideoListModel
     {
+        public enum DataSourceType
+        {
+            RemoteThor = Client.ByAndroid.Bridge.UnityAndroidBridge.SOURCE_TYPE_DESKTOP,
+        }
+
         private MainListContentAdapter _contentWrapper;
         private static VrDesktopMarketListModel _instance;
 

@@ -1,3 +1,4 @@
+using Client.Controller;
 using Client.UI.Model;
 using Client.Util;
 using TalriRix.Data;

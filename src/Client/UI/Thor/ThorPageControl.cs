@@ -1,4 +1,4 @@
-using Client.Constant;
+using static Client.Constant;
 using Client.Controller;
 using Client.Util;
 using UnityEngine;

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using TalriRix.Util;
 
 using Client.Util;
 using Client.ByAndroid.Bridge;

@@ -1,6 +1,7 @@
 using Client.ByAndroid.Bridge;
 using Client.Util;
 using UnityEngine;
+using TalriRix.Util;
 using UnityEngine.EventSystems;
 
 namespace Client.UI.Thor

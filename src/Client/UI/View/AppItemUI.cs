@@ -1,5 +1,4 @@
 using Client.Controller;
-using Client.Model;
 using Client.UI.Data;
 using Client.UI.Model;
 using UnityEngine;

@@ -1,14 +1,12 @@
 using System;
 using Client.ByAndroid.Bridge;
 using Client.Controller;
-using Client.Geometry;
 using Client.SDK;
 using Client.UI.Extension;
 using Client.UI.Model;
 using Client.Util;
 using UnityEngine;
 using UnityEngine.UI;
-using PersonalAssistant;
 using UnityEngine.SceneManagement;
 
 namespace Client.UI.View

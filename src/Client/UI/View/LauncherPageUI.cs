@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Client.Geometry;
 using Client.SDK;
 using Client.UI.Data;
 using Client.UI.Effect;

@@ -1,0 +1,7 @@
+namespace Client
+{
+    public static class Constant
+    {
+        public const string LOG_PREFIX = "Thor Launcher: ";
+    }
+}

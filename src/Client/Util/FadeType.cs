@@ -1,0 +1,9 @@
+namespace Client.Util
+{
+    public enum FadeType
+    {
+        None,
+        FadeIn,
+        FadeOut,
+    }
+}

@@ -1,0 +1,89 @@
+// Stand-in for the video player plug-in (not the plug-in itself). It loads ApplicationModel.videoPath
+// when its scene starts and plays it: the position advances with time on each CustomUpdate, a seek
+// moves it, and the duration comes from the device data for that path or url.
+using System.Linq;
+using Headset;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+
+public class MediaPlayerCtrl : MonoBehaviour
+{
+    public enum MEDIAPLAYER_STATE { NOT_READY, READY, END, PLAYING, PAUSED, STOPPED, ERROR }
+    public enum STEREO_MODE { STEREO_MODE_NON, STEREO_MODE_LEFT_RIGHT, STEREO_MODE_TOP_BOTTOM }
+
+    public static MediaPlayerCtrl Instance { get; private set; }
+
+    public bool IsBuffering;
+    public bool DefinitionHasShow;
+    public bool manualSeek;
+
+    private MEDIAPLAYER_STATE _state = MEDIAPLAYER_STATE.NOT_READY;
+    private STEREO_MODE _stereoMode;
+    private string _path;
+    private float _position;
+    private int _duration;
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+
+    private void OnDestroy()
+    {
+        if (Instance == this) Instance = null;
+    }
+
+    private void Start()
+    {
+        Load(ApplicationModel.videoPath);
+    }
+
+    private void Load(string path)
+    {
+        _path = path;
+        _position = 0;
+        _duration = _DurationOf(path);
+        _stereoMode = ApplicationModel.StereoMode;
+        _state = string.IsNullOrEmpty(path) ? MEDIAPLAYER_STATE.ERROR : MEDIAPLAYER_STATE.PLAYING;
+    }
+
+    private static int _DurationOf(string path)
+    {
+        JToken local = Device.Data["localVideos"].FirstOrDefault(v => (string)v["localPath"] == path);
+        if (local != null) return (int)local["durationInMillisecond"];
+        JToken stream = Device.Data["streams"].Children<JProperty>().Select(p => p.Value).FirstOrDefault(s => (string)s["2KUrl"] == path || (string)s["4KUrl"] == path);
+        return stream != null ? (int)stream["durationInMillisecond"] : 0;
+    }
+
+    public void CustomUpdate()
+    {
+        if (_state != MEDIAPLAYER_STATE.PLAYING || IsBuffering) return;
+        _position += Time.deltaTime * 1000f;
+        if (_duration > 0 && _position >= _duration)
+        {
+            _position = _duration;
+            _state = MEDIAPLAYER_STATE.END;
+        }
+    }
+
+    public void Play() { if (_state == MEDIAPLAYER_STATE.PAUSED || _state == MEDIAPLAYER_STATE.READY || _state == MEDIAPLAYER_STATE.END) _state = MEDIAPLAYER_STATE.PLAYING; }
+    public void Pause() { if (_state == MEDIAPLAYER_STATE.PLAYING) _state = MEDIAPLAYER_STATE.PAUSED; }
+    public void Stop() { _state = MEDIAPLAYER_STATE.STOPPED; _position = 0; }
+    public void UnLoad() { _state = MEDIAPLAYER_STATE.NOT_READY; _path = null; }
+    public void Reload() { Load(_path); }
+
+    public void SeekTo(int positionMs, bool manual = false)
+    {
+        manualSeek = manual;
+        _position = Mathf.Clamp(positionMs, 0, _duration > 0 ? _duration : positionMs);
+    }
+
+    public int GetSeekPosition() { return (int)_position; }
+    public int GetDuration() { return _duration; }
+    public MEDIAPLAYER_STATE GetCurrentState() { return _state; }
+    public STEREO_MODE GetStereoMode() { return _stereoMode; }
+    public void SetStereoMode(STEREO_MODE mode) { _stereoMode = mode; }
+
+    // Buffering percent from the player; playback waits until the buffer is full.
+    public void SetPercent(int percent) { IsBuffering = percent < 100; }
+}
