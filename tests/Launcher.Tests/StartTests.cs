@@ -10,7 +10,8 @@ public class StartTests
     {
         World.Reset(deviceFile);
         World.Boot();
-        StartSceneScript start = World.Add<StartSceneScript>("StartSceneObject");
+        StartSceneScript start = Object.FindObjectOfType<StartSceneScript>();
+        start.enabled = true;
         start.defaultTexture = Resources.Load<Texture2D>("Textures/UI/default_texture");
         World.Add<AppInstance>("AppInstance");
     }

@@ -70,6 +70,16 @@ public static class World
         Make("AsyncSceneLoader", typeof(AsyncSceneLoader));
         Make("ImageDownloaderCoroutine", typeof(ImageDownloaderCoroutine));
         CallByAndroid callbacks = CallByAndroid.Instance;
+        StartSceneScript start = Add<StartSceneScript>("StartSceneObject");
+        start.enabled = false;
+        start.DefaultAppIconSprite = Resources.Load<Sprite>("Textures/UI/default_app_icon");
+    }
+
+    // The given scene is loaded and active; the scene's own objects are made after this.
+    public static void Scene(int index)
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(index);
+        Engine.Step();
     }
 
     // Frames until the Java answers so far are delivered and handled.
