@@ -102,7 +102,8 @@ namespace UnityEngine
         // A clean world for the next run: no objects, time and frame count back at 0, scene 0 active.
         public static void Reset()
         {
-            DestroyAll();
+            // Objects made while others are destroyed are destroyed in the next round.
+            for (int round = 0; round < 10 && _objects.Any(o => !o._destroyed); round++) DestroyAll();
             _objects.Clear();
             Coroutines.Clear();
             Invokes.Clear();

@@ -51,6 +51,9 @@ namespace Headset
             Calls.Add(call + "(" + string.Join(", ", args.Select(a => a is AndroidJavaProxy ? a.GetType().Name : a + string.Empty)) + ")");
         }
 
+        // A Java object made from device data, as the Java side would hand it over.
+        public static AndroidJavaObject Java(JToken token) { return (AndroidJavaObject)AndroidJavaObject.Wrap(JavaBean.Of(token)); }
+
         public static bool Called(string call) { return Calls.Any(c => c.StartsWith(call + "(")); }
 
         // Answers through the proxy that the named UnityCallback setter registered.

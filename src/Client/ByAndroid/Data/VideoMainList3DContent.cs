@@ -140,13 +140,15 @@ namespace Client.ByAndroid.Data
             SetMainContent(mainContent);
         }
 
+        /// <summary>
+        /// 主内容更新后更多数据从头开始；已发出的请求返回后作为第一页更多数据
+        /// </summary>
         public void SetMainContent(VideoMainList3DContent mainContent)
         {
             _mainContent = mainContent;
             _morePages.Clear();
             _moreRequestCount = 0;
             _hasMore = mainContent.HasMore;
-            _isRequesting = false;
         }
 
         public VideoMainList3DContent GetMainContent()
