@@ -138,9 +138,12 @@ namespace com.mi.lanvarel.vr.bridgeforunity.bridge
                 Device.Answer(Callback, answer, key, string.Empty, "网络不可用");
                 return;
             }
-            JObject same = Requests.FirstOrDefault(r => (long)r["remoteId"] == (long)request["remoteId"] && (int)r["downloadType"] == (int)request["downloadType"]);
+            // A running or paused request for the same item answers again; a finished one is replaced.
+            var sameItem = Requests.Where(r => (long)r["remoteId"] == (long)request["remoteId"] && (int)r["downloadType"] == (int)request["downloadType"]).ToList();
+            JObject same = sameItem.FirstOrDefault(r => (int)r["downloadStatus"] != Done);
             if (same == null)
             {
+                foreach (JObject done in sameItem) done.Remove();
                 request["downloadId"] = Requests.Select(r => (long)r["downloadId"]).DefaultIfEmpty(0).Max() + 1;
                 request["downloadedSize"] = 0;
                 request["downloadStatus"] = Running;
@@ -164,7 +167,7 @@ namespace com.mi.lanvarel.vr.bridgeforunity.bridge
             Add("downloadAppResult", key, new JObject
             {
                 ["remoteId"] = id, ["title"] = name, ["totalSize"] = fileSize, ["fileExtension"] = "apk", ["thumbnailUrl"] = thumbnailUrl, ["packageName"] = packageName,
-                ["versionCode"] = versionCode, ["downloadType"] = AppBridge.Installed(packageName) ? 3 : 2,
+                ["versionCode"] = versionCode, ["downloadType"] = 2,
                 ["extraData"] = new JObject { ["duration"] = 0, ["threeDType"] = -1, ["viewType"] = -1, ["packageName"] = packageName }
             });
         }
