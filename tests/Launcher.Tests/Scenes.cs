@@ -175,6 +175,7 @@ public static class Scenes
             var ui = go.AddComponent<ThorDownloadingItemUI>();
             ui.Title = go.transform.Find("Title").GetComponent<Text>();
             ui.Icon = go.transform.Find("Icon").GetComponent<Image>();
+            go.SetActive(true);
         }
         Make(d, typeof(ThorDownloadingUI));
         string e = path + "/DownloadedPanel";

@@ -125,11 +125,8 @@ namespace com.mi.lanvarel.vr.bridgeforunity.bridge
         public static void getVideoDownloadList(string key) { Device.Answer(Callback, "videoDownloadListLoadedCompleted", key, Json(Requests.Where(r => (int)r["downloadType"] == 1))); }
         public static void getAppDownloadList(string key) { Device.Answer(Callback, "appDownloadListLoadedCompleted", key, Json(Requests.Where(r => (int)r["downloadType"] != 1))); }
 
-        public static void queryDownloadDetailInfo(string key, string json)
-        {
-            var ids = JArray.Parse(json).Select(r => (long)r["downloadId"]).ToList();
-            Device.Answer(Callback, "queryDownloadDetailInfoCompleted", key, Json(Requests.Where(r => ids.Contains((long)r["downloadId"]))));
-        }
+        // Answers the whole download table: the launcher rebuilds both of its lists from it.
+        public static void queryDownloadDetailInfo(string key, string json) { Device.Answer(Callback, "queryDownloadDetailInfoCompleted", key, Json(Requests)); }
 
         static void Add(string answer, string key, JObject request)
         {
