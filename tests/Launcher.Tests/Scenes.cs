@@ -215,6 +215,7 @@ public static class Scenes
             Make("right", typeof(MeshRenderer));
         }
         Make("LaserPointer", typeof(LaserPointer));
+        Make("MiCamera", typeof(MiCamera));
         string m = "MovieUI/MainPanel";
         Make(m + "/MovieProgressSlider/Preview/Image", typeof(Image));
         Make(m + "/MovieProgressSlider", typeof(Slider), typeof(MovieProgressControl));
