@@ -54,9 +54,10 @@ public class MiCamera : MonoBehaviour
         return eye;
     }
 
+    // The rig follows the head unless its rotation is locked.
     private void Update()
     {
-        if (!LockRotation) CenterEyeTransform.localRotation = VrManager.Instance.Hmd.HeadRotation;
+        if (!LockRotation) transform.localRotation = VrManager.Instance.Hmd.HeadRotation;
     }
 }
 

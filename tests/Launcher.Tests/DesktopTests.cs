@@ -38,14 +38,13 @@ public class DesktopTests
         Image icon = grid.Find("App2/ImageContainer/Image").GetComponent<Image>();
         Assert.Equal(64, icon.sprite.texture.width);
 
+        VRAppListModel.Instance.OnAppDeleted("com.talririx.cinema");
+        Assert.False(grid.Find("App4").gameObject.activeSelf);
+
         grid.Find("App3").GetComponent<ThorAppItemUI>().OnClick();
         World.Settle(30);
         Assert.Contains("UtilsBridge.startApp(com.talririx.deepsea)", Device.Calls);
-
-        Device.Data["apps"].First.Remove();
-        Device.Calls.Clear();
-        VRAppListModel.Instance.OnAppDeleted("com.talririx.starshooter");
-        Assert.False(grid.Find("App4").gameObject.activeSelf);
+        Assert.False(desktop.gameObject.activeSelf);
     }
 
     [Fact]

@@ -65,7 +65,8 @@ public class DownloadTests
         Item(centre, "DownloadedPanel", 1).GetComponent<ThorDownloadedItemUI>().OnClick();
         Assert.Contains("UtilsBridge.startApp(com.talririx.deepsea)", Device.Calls);
         Item(centre, "DownloadedPanel", 0).GetComponent<ThorDownloadedItemUI>().OnClick();
-        Assert.True(Engine.RunUntil(() => SceneUtil.IsHomeScene, 200));
+        bool home = Engine.RunUntil(() => SceneUtil.IsHomeScene, 200);
+        Assert.True(home, string.Join("\n", Engine.Errors));
         Assert.EndsWith("104.mp4", ApplicationModel.videoPath);
     }
 

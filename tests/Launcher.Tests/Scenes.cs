@@ -87,7 +87,7 @@ public static class Scenes
         ScrollBar(path + "/ScrollSlider");
         PageControl(path + "/PageControl");
         Make("ElmeDor");
-        return Add<ThorDesktopUI>(path);
+        return Make(path, typeof(Canvas), typeof(ThorDesktopUI)).GetComponent<ThorDesktopUI>();
     }
 
     // A centre screen (app or video) under its tagged root, inactive until the launcher opens it.
@@ -197,7 +197,7 @@ public static class Scenes
         Make(e, typeof(ThorDownloadedUI));
         Make(path + "/BackButton", ButtonTypes);
         Menu(path + "/Menu", 2);
-        return Add<ThorDownloadCenterUI>(path);
+        return Make(path, typeof(Canvas), typeof(ThorDownloadCenterUI)).GetComponent<ThorDownloadCenterUI>();
     }
 
     // The player scene's objects: the video player, the backgrounds and the overlay.

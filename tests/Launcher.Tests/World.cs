@@ -23,6 +23,8 @@ public static class World
         while (MessageQueue.HasNewContentMessage()) MessageQueue.Dequeue();
         ShortMessageQueue.Clear();
         FadeUtil.isFading = false;
+        typeof(FadeUtil).GetField("timing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
+        typeof(FadeUtil).GetField("animList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         SceneUtil.CurrentUIType = SceneUtil.UIType.Desktop;
         SceneUtil.LastUIType = SceneUtil.UIType.None;
         StaticValues.IsVideoCenter = true;
@@ -30,6 +32,10 @@ public static class World
         ApplicationModel.LastContentItem = null;
         TalriRix.Util.InputManager.ControllerState = null;
         TalriRix.Util.InputManager.HmdButtonUp = false;
+        VrManager.Instance.Hmd.HeadRotation = Quaternion.identity;
+        typeof(OTAUpdateUtil).GetProperty("UpdateBegins").SetValue(null, false);
+        typeof(OTAUpdateUtil).GetProperty("UpdateCompleted").SetValue(null, false);
+        ApplicationModel.isLauncher = false;
         Engine.Start();
     }
 

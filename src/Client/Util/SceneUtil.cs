@@ -113,6 +113,15 @@ namespace Client.Util
                 {
                     VRAppListModel.initVideoCenterIfNeeded();
                 }
+                // 显示任何界面时，安全警示和新手引导已结束
+                if (type != UIType.None && null != ThorWarningUI.Instance)
+                {
+                    ThorWarningUI.Instance.gameObject.SetActive(false);
+                }
+                if (type != UIType.None && null != ThorTrainingUI.Instance)
+                {
+                    ThorTrainingUI.Instance.gameObject.SetActive(false);
+                }
                 foreach (UIType uiType in Enum.GetValues(typeof(UIType)))
                 {
                     GameObject ui = _GetUI(uiType, uiType == type);
