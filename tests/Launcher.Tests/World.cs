@@ -76,6 +76,7 @@ public static class World
         Make("AsyncSceneLoader", typeof(AsyncSceneLoader));
         Make("ImageDownloaderCoroutine", typeof(ImageDownloaderCoroutine));
         CallByAndroid callbacks = CallByAndroid.Instance;
+        ApplicationModel.LoadSavedVideoType();
         StartSceneScript start = Add<StartSceneScript>("StartSceneObject");
         start.enabled = false;
         start.DefaultAppIconSprite = Resources.Load<Sprite>("Textures/UI/default_app_icon");
