@@ -22,6 +22,7 @@ public static class World
         Device.Load(deviceFile ?? DeviceFile);
         while (MessageQueue.HasNewContentMessage()) MessageQueue.Dequeue();
         ShortMessageQueue.Clear();
+        SpriteManager.Instance = (SpriteManager)Activator.CreateInstance(typeof(SpriteManager), true);
         FadeUtil.isFading = false;
         typeof(FadeUtil).GetField("timing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
         typeof(FadeUtil).GetField("animList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
