@@ -37,7 +37,6 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original); }
 
         public static Object FindObjectOfType(Type type)
         {
@@ -58,7 +57,6 @@ namespace UnityEngine
         internal bool _isAsset;
         Transform _transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;

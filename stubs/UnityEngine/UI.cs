@@ -165,7 +165,6 @@ namespace UnityEngine.UI
         public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
         public Constraint constraint { get; set; }
         public Vector2 cellSize { get; set; } = new Vector2(100, 100);
-        public Vector2 spacing { get; set; }
     }
 
     public class LayoutElement : UIBehaviour
