@@ -132,6 +132,9 @@ public class PlayerTests
         World.Click(ui.BrightnessUpBtn.gameObject);
         World.Settle(5);
         Assert.Equal(0.7f, ui.BrightnessSlider.GetComponent<Slider>().value, 3);
+        Device.SetBrightness(3);
+        World.Settle(5);
+        Assert.Equal(0.3f, ui.BrightnessSlider.GetComponent<Slider>().value, 3);
 
         Engine.Step();
         World.Click(GameObject.Find("Light/LightOffBtn"));

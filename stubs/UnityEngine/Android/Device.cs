@@ -75,6 +75,12 @@ namespace Headset
             Answer("setNetworkChangeCallback", "networkChange", connected, wifi);
         }
 
+        public static void SetBrightness(int level)
+        {
+            Data["system"]["brightness"] = level;
+            Answer("setSetBrightnessCallback", "setBrightnessCallback", "SystemBrightness", (float)level);
+        }
+
         static void Tick()
         {
             List<Action> due = _answers.ToList();
