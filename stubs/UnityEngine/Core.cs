@@ -118,7 +118,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -214,13 +213,10 @@ namespace UnityEngine
         {
             foreach (Coroutine co in Engine.Coroutines.Where(c => c._owner == this && c._routine == routine)) co._done = true;
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine._done = true; }
-        public void StopAllCoroutines() { foreach (Coroutine co in Engine.Coroutines.Where(c => c._owner == this)) co._done = true; }
 
         public void Invoke(string methodName, float time) { Engine.Invokes.Add(new Engine.Invocation(this, methodName, Time.time + time, -1)); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invokes.Add(new Engine.Invocation(this, methodName, Time.time + time, repeatRate)); }
         public void CancelInvoke() { Engine.Invokes.RemoveAll(i => i.Owner == this); }
-        public void CancelInvoke(string methodName) { Engine.Invokes.RemoveAll(i => i.Owner == this && i.Method == methodName); }
     }
 
     [AttributeUsage(AttributeTargets.Method)]

@@ -59,12 +59,10 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public GameObject pointerPress { get; set; }
-        public Vector2 position { get; set; }
     }
 
     public struct RaycastResult
     {
-        public GameObject gameObject { get; set; }
         public float distance { get; set; }
         public Vector2 screenPosition { get; set; }
     }
@@ -92,7 +90,6 @@ namespace UnityEngine.UI
     {
         Material _material;
         public Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
         public int dirtyCount { get; private set; }
         public virtual Material material
         {
