@@ -34,7 +34,7 @@ public class AsyncSceneLoader : MonoBehaviour
         Instance = this;
     }
 
-    public void LoadScene(int sceneIndex, System.Action OnSceneLoaded = null)
+    public void LoadScene(int sceneIndex, System.Action OnSceneLoaded)
     {
         LogUtil.LogWithPrefix("AsyncSceneLoader LoadScene sceneIndex: " + sceneIndex.ToString(), "Microlog Obdator: ");
         _sceneIndex = sceneIndex;
@@ -51,11 +51,20 @@ public class AsyncSceneLoader : MonoBehaviour
     }
 
     /// <summary>
+    /// 跳转：加载场景后显示SceneUtil.CurrentUIType指定的界面
+    /// </summary>
+    public void LoadScene(int sceneIndex)
+    {
+        LoadScene(sceneIndex, () => SceneUtil.Show(SceneUtil.CurrentUIType));
+    }
+
+    /// <summary>
     /// 外部调用打开launcher：回到launcher场景并显示桌面
     /// </summary>
     public void LoadScene(Mode mode)
     {
-        LoadScene(3, () => SceneUtil.Show(SceneUtil.UIType.Desktop));
+        SceneUtil.CurrentUIType = SceneUtil.UIType.Desktop;
+        LoadScene(3);
     }
 
     private void afterFadeComplete()

@@ -76,6 +76,6 @@ public class CallByAndroid : MonoBehaviour
 	}
 	
 	public void openTarget(string name){
-		
+		MessageQueue.Enqueue(new BaseMessage("openTarget", name, null, string.Empty));
 	}
 }

@@ -1,5 +1,6 @@
 using Client.ByAndroid.Bridge;
 using Client.ByAndroid.Message;
+using Client.Controller;
 using Client.UI;
 using Client.UI.Common;
 using Client.UI.Data;
@@ -165,22 +166,29 @@ public class PlayerTests
         Engine.Step();
         Assert.False(Active(GameObject.Find("SceneState"), "Buffering"));
 
+        // Played from the video centre: the boxes answered in the player go back to it.
+        SceneUtil.CurrentUIType = SceneUtil.UIType.VideoLauncher;
         Device.SetNetwork(true, false);
         World.Settle(5);
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED, Media.GetCurrentState());
         World.Click(MessageBoxUI.Instance.transform.Find("OKBtn").gameObject);
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, Media.GetCurrentState());
+        Assert.False(MessageBoxUI.Instance.gameObject.activeSelf);
         Device.SetNetwork(false, false);
         World.Settle(5);
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED, Media.GetCurrentState());
         Assert.Equal("当前网络已断开", Text(MessageBoxUI.Instance.gameObject, "Title").text);
+        World.Click(MessageBoxUI.Instance.transform.Find("ConfirmBtn").gameObject);
+        Assert.False(MessageBoxUI.Instance.gameObject.activeSelf);
+        Assert.Equal(SceneUtil.UIType.VideoLauncher, SceneUtil.CurrentUIType);
 
-        SceneUtil.CurrentUIType = SceneUtil.UIType.VideoLauncher;
+        Engine.SceneLoaded += index => Centre("VideoCenter", true);
         ui.Show(true);
         World.Click(ui.transform.Find("MainPanel/ReturnToLauncher").gameObject);
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.STOPPED, Media.GetCurrentState());
         Assert.True(Engine.RunUntil(() => SceneUtil.IsLauncher, 100));
-        Assert.Equal(SceneUtil.UIType.VideoLauncher, SceneUtil.CurrentUIType);
+        World.Settle();
+        Assert.True(StaticValues.thorVideoCenterUi.gameObject.activeSelf);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Assets.Client.Action;
+using Client.ByAndroid.Bridge;
 using Client.UI.Common;
 using Client.UI.Message;
 using Client.UI.Thor;
@@ -78,8 +79,27 @@ public class SceneTests
         Assert.False(centre.activeSelf);
         Assert.Equal(0f, GameObject.Find("leftSphere").GetComponent<MeshRenderer>().material.GetFloat("_AlphaMask"));
 
+        // An app started from the desktop hides it; the headset's openTarget shows it again, fading in.
+        SceneUtil.Show(SceneUtil.UIType.Desktop);
+        UnityAndroidBridge.GetLocalInstalledAppInfo();
+        World.Settle();
+        desktop.transform.Find("ScrollArea/VrApp/App3").GetComponent<ThorAppItemUI>().OnClick();
+        World.Settle();
+        Assert.Contains("UtilsBridge.startApp(com.talririx.deepsea)", Device.Calls);
+        Assert.False(desktop.activeSelf || SceneUtil.IsDesktop);
+        CallByAndroid.Instance.openTarget("launcher");
+        Engine.Run(3);
+        Assert.True(desktop.activeSelf && desktop.GetComponent<CanvasGroup>().alpha < 1);
+        Engine.RunSeconds(0.6f);
+        Assert.Equal(1f, desktop.GetComponent<CanvasGroup>().alpha);
+
         World.Scene(1);
-        Engine.SceneLoaded += index => World.Make("MiCamera", typeof(MiCamera));
+        Engine.SceneLoaded += index =>
+        {
+            World.Make("MiCamera", typeof(MiCamera));
+            Desktop();
+            DownloadCenter(items: 1);
+        };
         Assert.False(SceneLoadingUI.Instance.gameObject.activeSelf);
         AsyncSceneLoader.Instance.SetRelativeRotationLater(Quaternion.Euler(0, 90, 0));
         new JumpAction(SceneUtil.UIType.DownloadCenter).Perform();
@@ -89,6 +109,13 @@ public class SceneTests
         Assert.False(ThorSceneLoadingUI.Instance.gameObject.activeSelf);
         World.Settle(3);
         Assert.Equal(90f, GameObject.Find("MiCamera").transform.rotation.eulerAngles.y, 1);
+        Assert.True(ThorDownloadCenterUI.Instance.gameObject.activeSelf && !ThorDesktopUI.Instance.gameObject.activeSelf);
+
+        World.Scene(1);
+        CallByAndroid.Instance.openTarget("launcher");
+        Assert.True(Engine.RunUntil(() => SceneUtil.IsLauncher, 50));
+        World.Settle(3);
+        Assert.True(SceneUtil.IsDesktop && !ThorDownloadCenterUI.Instance.gameObject.activeSelf);
     }
 
     class Listener : OTAUpdateUtil.OTAUpdateListener
@@ -176,6 +203,9 @@ public class SceneTests
         MessageBoxUI.Instance.ShowOKCancelStyle("当前为非Wifi网络", "是否继续下载", () => ok++, () => cancel++);
         Assert.Equal(SceneUtil.UIType.MessageBox, SceneUtil.CurrentUIType);
         Assert.False(ThorDownloadCenterUI.Instance.gameObject.activeSelf);
+        Assert.Equal(0f, MessageBoxUI.Instance.GetComponent<CanvasGroup>().alpha);
+        Engine.RunSeconds(0.6f);
+        Assert.Equal(1f, MessageBoxUI.Instance.GetComponent<CanvasGroup>().alpha);
         World.Click(MessageBoxUI.Instance.transform.Find("OKBtn").gameObject);
         Assert.Equal(1, ok);
         Assert.Equal(SceneUtil.UIType.DownloadCenter, SceneUtil.CurrentUIType);

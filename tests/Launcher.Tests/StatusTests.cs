@@ -97,6 +97,7 @@ public class StatusTests
     public void ControllerState_WarnsAndShowsStatusBatteryAndPopups()
     {
         Launcher();
+        Desktop();
         InputManager.ControllerState = new ControllerState { ConnectionState = ConnectionState.Connected, BatteryPercentRemaining = 64 };
         World.Make("Status/HandleBubble/TxtStatus", typeof(Text));
         World.Make("Status/ImgStatusBar/HandleBubble");

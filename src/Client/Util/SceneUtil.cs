@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Client.Controller;
 using Client.UI.Common;
 using Client.UI.Model;
@@ -71,9 +72,12 @@ namespace Client.Util
             get { return SceneManager.GetActiveScene().buildIndex == PLAYER_360_SCENE; }
         }
 
+        /// <summary>
+        /// 桌面是当前界面且可见(startFadeOutAll隐藏所有界面后不算)
+        /// </summary>
         public static bool IsDesktop
         {
-            get { return IsLauncher && CurrentUIType == UIType.Desktop; }
+            get { return IsLauncher && CurrentUIType == UIType.Desktop && null != ThorDesktopUI.Instance && ThorDesktopUI.Instance.gameObject.activeInHierarchy; }
         }
 
         /// <summary>
@@ -89,7 +93,7 @@ namespace Client.Util
         }
 
         /// <summary>
-        /// 显示指定界面并隐藏其他界面。needFade时先执行FadeUtil中已加入的渐变，结束后切换界面并回调
+        /// 显示指定界面并隐藏其他界面。needFade时先执行FadeUtil中已加入的渐变，结束后切换界面、渐显该界面并回调
         /// </summary>
         public static void Show(UIType type, bool needFade = false, Action onShown = null)
         {
@@ -105,11 +109,12 @@ namespace Client.Util
 
             Action switchUI = () =>
             {
-                if (type == UIType.AppLauncher)
+                // 应用中心和视频中心只在launcher场景中
+                if (IsLauncher && type == UIType.AppLauncher)
                 {
                     VRAppListModel.initAppCenterIfNeeded();
                 }
-                else if (type == UIType.VideoLauncher)
+                else if (IsLauncher && type == UIType.VideoLauncher)
                 {
                     VRAppListModel.initVideoCenterIfNeeded();
                 }
@@ -124,10 +129,28 @@ namespace Client.Util
                 }
                 foreach (UIType uiType in Enum.GetValues(typeof(UIType)))
                 {
-                    GameObject ui = _GetUI(uiType, uiType == type);
+                    MonoBehaviour ui = _GetUI(uiType, uiType == type);
                     if (null != ui)
                     {
-                        ui.SetActive(uiType == type);
+                        ui.gameObject.SetActive(uiType == type);
+                    }
+                }
+                // startFadeOutAll留下的透明界面重新显示为不透明
+                MonoBehaviour shown = _GetUI(type, false);
+                if (null != shown)
+                {
+                    CanvasGroup group = shown.GetComponent<CanvasGroup>();
+                    if (needFade && null == group)
+                    {
+                        group = shown.gameObject.AddComponent<CanvasGroup>();
+                    }
+                    if (null != group)
+                    {
+                        group.alpha = needFade ? 0 : 1;
+                    }
+                    if (needFade)
+                    {
+                        shown.StartCoroutine(_FadeIn(group));
                     }
                 }
                 if (null != onShown)
@@ -136,11 +159,21 @@ namespace Client.Util
                 }
             };
 
+            // FadeUtil.Instance建立共享的渐变列表，startFade读取它
             if (needFade && null != FadeUtil.Instance && FadeUtil.startFade(switchUI))
             {
                 return;
             }
             switchUI();
+        }
+
+        private static IEnumerator _FadeIn(CanvasGroup group)
+        {
+            while (group.alpha < 1)
+            {
+                yield return null;
+                group.alpha = Mathf.Min(1, group.alpha + Time.deltaTime / FADE_SECONDS);
+            }
         }
 
         public static void ResumePrevShow(bool needFade, Action onShown)
@@ -153,28 +186,25 @@ namespace Client.Util
         /// </summary>
         public static void startFadeOutAll(Action afterFade)
         {
-            if (null != FadeUtil.Instance)
+            foreach (string sphereName in new string[] { "leftSphere", "rightSphere" })
             {
-                foreach (string sphereName in new string[] { "leftSphere", "rightSphere" })
+                GameObject sphere = GameObject.Find(sphereName);
+                if (null != sphere && null != sphere.GetComponent<MeshRenderer>())
                 {
-                    GameObject sphere = GameObject.Find(sphereName);
-                    if (null != sphere && null != sphere.GetComponent<MeshRenderer>())
-                    {
-                        FadeUtil.addFadeAnim(new MaterialFadeAnim(FadeType.FadeOut, 0, FADE_SECONDS, sphere.GetComponent<MeshRenderer>().material));
-                    }
+                    FadeUtil.addFadeAnim(new MaterialFadeAnim(FadeType.FadeOut, 0, FADE_SECONDS, sphere.GetComponent<MeshRenderer>().material));
                 }
-                foreach (UIType uiType in Enum.GetValues(typeof(UIType)))
+            }
+            foreach (UIType uiType in Enum.GetValues(typeof(UIType)))
+            {
+                MonoBehaviour ui = _GetUI(uiType, false);
+                if (null != ui && ui.gameObject.activeInHierarchy)
                 {
-                    GameObject ui = _GetUI(uiType, false);
-                    if (null != ui && ui.activeInHierarchy)
-                    {
-                        FadeUtil.addFadeAnim(new CanvasFadeAnim(FadeType.FadeOut, 0, FADE_SECONDS, ui));
-                    }
+                    FadeUtil.addFadeAnim(new CanvasFadeAnim(FadeType.FadeOut, 0, FADE_SECONDS, ui.gameObject));
                 }
-                if (FadeUtil.startFade(afterFade))
-                {
-                    return;
-                }
+            }
+            if (null != FadeUtil.Instance && FadeUtil.startFade(afterFade))
+            {
+                return;
             }
             if (null != afterFade)
             {
@@ -182,9 +212,9 @@ namespace Client.Util
             }
         }
 
-        private static GameObject _GetUI(UIType type, bool create)
+        private static MonoBehaviour _GetUI(UIType type, bool create)
         {
-            Component ui = null;
+            MonoBehaviour ui = null;
             switch (type)
             {
                 case UIType.Desktop:
@@ -209,7 +239,7 @@ namespace Client.Util
                     ui = create ? MessageBoxUI.Instance : UnityEngine.Object.FindObjectOfType<MessageBoxUI>();
                     break;
             }
-            return null != ui ? ui.gameObject : null;
+            return ui;
         }
     }
 }
