@@ -43,8 +43,10 @@ public class MediaStateBtn : MonoBehaviour
 					VideoController.Instance.OnPlayClick ();
 				},null);
 		} 
-
-        VideoController.Instance.OnPlayClick ();
+		else
+		{
+			VideoController.Instance.OnPlayClick ();
+		}
     }
 
     private void _OnClickPauseBtn()

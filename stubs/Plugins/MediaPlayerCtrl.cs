@@ -1,7 +1,12 @@
 // Stand-in for the video player plug-in (not the plug-in itself). It loads ApplicationModel.videoPath
 // when its scene starts and plays it: the position advances with time on each CustomUpdate, a seek
-// moves it, and the duration comes from the device data for that path or url.
+// moves it, and the duration comes from the device data for that path or url (a stream's 2K/4K url
+// or one of its sources). Like the player's Java side it answers through ShortMessageQueue: a stream
+// buffers for its bufferingSeconds with rising percents, then is prepared; a stream without a
+// duration (live) is not seekable, which it reports when prepared and on each seek; other seeks
+// complete.
 using System.Linq;
+using Client.ByAndroid.Message;
 using Headset;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -22,6 +27,9 @@ public class MediaPlayerCtrl : MonoBehaviour
     private string _path;
     private float _position;
     private int _duration;
+    private bool _preparing;
+    private float _buffered;
+    private float _bufferSeconds;
 
     private void Awake()
     {
@@ -42,22 +50,38 @@ public class MediaPlayerCtrl : MonoBehaviour
     {
         _path = path;
         _position = 0;
-        _duration = _DurationOf(path);
+        JToken stream = _StreamOf(path);
+        JToken info = Device.Data["localVideos"].FirstOrDefault(v => (string)v["localPath"] == path) ?? stream;
+        _duration = info != null ? (int)info["durationInMillisecond"] : 0;
+        _bufferSeconds = stream != null ? (float?)stream["bufferingSeconds"] ?? 0 : 0;
+        _buffered = 0;
+        _preparing = true;
         _stereoMode = ApplicationModel.StereoMode;
         _state = string.IsNullOrEmpty(path) ? MEDIAPLAYER_STATE.ERROR : MEDIAPLAYER_STATE.PLAYING;
     }
 
-    private static int _DurationOf(string path)
+    private static JToken _StreamOf(string path)
     {
-        JToken local = Device.Data["localVideos"].FirstOrDefault(v => (string)v["localPath"] == path);
-        if (local != null) return (int)local["durationInMillisecond"];
-        JToken stream = Device.Data["streams"].Children<JProperty>().Select(p => p.Value).FirstOrDefault(s => (string)s["2KUrl"] == path || (string)s["4KUrl"] == path);
-        return stream != null ? (int)stream["durationInMillisecond"] : 0;
+        return Device.Data["streams"].Children<JProperty>().Select(p => p.Value).FirstOrDefault(s => (string)s["2KUrl"] == path || (string)s["4KUrl"] == path || s["sources"].Any(source => (string)source["url"] == path));
     }
 
     public void CustomUpdate()
     {
-        if (_state != MEDIAPLAYER_STATE.PLAYING || IsBuffering) return;
+        if (_preparing)
+        {
+            _buffered += Time.deltaTime;
+            if (_buffered < _bufferSeconds)
+            {
+                ShortMessageQueue.Enqueue(new MediaBufferingShortMessage("onBufferingUpdate", (int)(_buffered * 100 / _bufferSeconds)));
+            }
+            else
+            {
+                _preparing = false;
+                ShortMessageQueue.Enqueue(new MediaPlayShortMessage("onPrepared"));
+                if (_duration <= 0) ShortMessageQueue.Enqueue(new MediaNotSeekableMessage("onNotSeekable"));
+            }
+        }
+        if (_state != MEDIAPLAYER_STATE.PLAYING || IsBuffering || _preparing) return;
         _position += Time.deltaTime * 1000f;
         if (_duration > 0 && _position >= _duration)
         {
@@ -75,7 +99,13 @@ public class MediaPlayerCtrl : MonoBehaviour
     public void SeekTo(int positionMs, bool manual = false)
     {
         manualSeek = manual;
-        _position = Mathf.Clamp(positionMs, 0, _duration > 0 ? _duration : positionMs);
+        if (_duration <= 0)
+        {
+            ShortMessageQueue.Enqueue(new MediaNotSeekableMessage("onNotSeekable"));
+            return;
+        }
+        _position = Mathf.Clamp(positionMs, 0, _duration);
+        ShortMessageQueue.Enqueue(new MediaSeekCompleteMessage("onSeekComplete"));
     }
 
     public int GetSeekPosition() { return (int)_position; }

@@ -18,7 +18,7 @@ using static Scenes;
 public class PlayerTests
 {
     // The player scene playing a local video (or, online, video 101's stream).
-    static MovieUI Play(bool online = false, int scene = 1)
+    static MovieUI Play(bool online = false, int scene = 1, string stream = "101")
     {
         World.Reset();
         World.Boot();
@@ -27,9 +27,9 @@ public class PlayerTests
         ApplicationModel.videoDefinition = 2;
         if (online)
         {
-            ApplicationModel.VideoData = new Video { Name = "极地航行", VideoID = 101, IsStream = true, DurationInMillisecond = 185000 };
+            ApplicationModel.VideoData = new Video { Name = "极地航行", VideoID = int.Parse(stream), IsStream = true, DurationInMillisecond = 185000 };
             World.Make("ElmeDor");
-            ApplicationModel.OnPlayOnlineVideo(Device.Java(Device.Data["streams"]["101"]));
+            ApplicationModel.OnPlayOnlineVideo(Device.Java(Device.Data["streams"][stream]));
         }
         else
         {
@@ -74,9 +74,22 @@ public class PlayerTests
         ui.GetProgressControl().OnPointerUp(new PointerEventData());
         Assert.InRange(Media.GetSeekPosition(), 93700, 93800);
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, Media.GetCurrentState());
+        Engine.Step();
+        Assert.Equal(0.75f, slider.value, 2);
 
         Engine.RunSeconds(6);
         Assert.False(ui.Visible);
+
+        // A live stream has no duration: the player says so when prepared, and a seek leaves it.
+        ui = Play(true, stream: "108");
+        Assert.Equal("视频直播无法执行跳转操作", UIToastQueue.Dequeue());
+        ui.Show(true);
+        Engine.Step();
+        ui.GetProgressControl().transform.position = new Vector3(0, 0, 2);
+        ui.GetProgressControl().OnPointerUp(new PointerEventData());
+        World.Settle(3);
+        Assert.InRange(Media.GetSeekPosition(), 0, 1000);
+        Assert.False(UIToastQueue.HasNewMessage());
     }
 
     [Fact]
@@ -111,8 +124,11 @@ public class PlayerTests
         World.Make("Source", typeof(VideoSourceUrlSelectPanel));
         Assert.Equal("备用源", Text(GameObject.Find("Source"), "Btn1/Text").text);
         Assert.False(Active(GameObject.Find("Source"), "Btn2"));
+        Engine.SceneLoaded += index => Player();
+        MediaPlayerCtrl old = Media;
         World.Click(GameObject.Find("Source/Btn1"));
         Assert.Equal("http://backup.talririx.example/101.m3u8", ApplicationModel.videoPath);
+        Assert.True(Engine.RunUntil(() => Media != null && Media != old && Media.GetDuration() == 185000, 100));
     }
 
     [Fact]
@@ -156,15 +172,20 @@ public class PlayerTests
     [Fact]
     public void LeavePlayerBufferingAndNetworkChanges()
     {
+        // The stream buffers 12 s after it loads: the indicator shows after 2 s, the hint after 10 s.
         MovieUI ui = Play(true);
+        ApplicationModel.videoDefinition = 1;
         World.Make("SceneState/Buffering");
         World.Make("SceneState", typeof(SceneStateUI));
-        ShortMessageQueue.Enqueue(new MediaBufferingShortMessage("onBufferingUpdate", 50));
         Engine.RunSeconds(2.5f);
         Assert.True(Active(GameObject.Find("SceneState"), "Buffering"));
-        ShortMessageQueue.Enqueue(new MediaPlayShortMessage("onPrepared"));
-        Engine.Step();
+        Assert.Equal(0, Media.GetSeekPosition());
+        Engine.RunSeconds(8);
+        Assert.Equal("可能网络不够给力，可在播放设置中切换为标清", UIToastQueue.Dequeue());
+        Engine.RunSeconds(2);
         Assert.False(Active(GameObject.Find("SceneState"), "Buffering"));
+        Assert.True(Media.GetSeekPosition() > 0);
+
 
         // Played from the video centre: the boxes answered in the player go back to it.
         SceneUtil.CurrentUIType = SceneUtil.UIType.VideoLauncher;
@@ -174,6 +195,17 @@ public class PlayerTests
         World.Click(MessageBoxUI.Instance.transform.Find("OKBtn").gameObject);
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, Media.GetCurrentState());
         Assert.False(MessageBoxUI.Instance.gameObject.activeSelf);
+        // On mobile data the play button asks first, and plays on OK.
+        ui.Show(true);
+        World.Make("MovieUI/MainPanel/MediaState/PlayBtn", typeof(Image), typeof(Button));
+        World.Make("MovieUI/MainPanel/MediaState/PauseBtn", typeof(Image), typeof(Button));
+        World.Make("MovieUI/MainPanel/MediaState", typeof(MediaStateBtn));
+        Media.Pause();
+        World.Click(ui.transform.Find("MainPanel/MediaState/PlayBtn").gameObject);
+        Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED, Media.GetCurrentState());
+        Assert.Equal("是否继续播放视频", Text(MessageBoxUI.Instance.gameObject, "Content").text);
+        World.Click(MessageBoxUI.Instance.transform.Find("OKBtn").gameObject);
+        Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, Media.GetCurrentState());
         Device.SetNetwork(false, false);
         World.Settle(5);
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED, Media.GetCurrentState());

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using Client.ByAndroid.Message;
 using Client.Controller;
+using Client.UI.Message;
 using Client.UI.Thor;
 using Client.Util;
 using Headset;
@@ -22,6 +23,7 @@ public static class World
         Device.Load(deviceFile ?? DeviceFile);
         while (MessageQueue.HasNewContentMessage()) MessageQueue.Dequeue();
         ShortMessageQueue.Clear();
+        while (UIToastQueue.HasNewMessage()) UIToastQueue.Dequeue();
         SpriteManager.Instance = (SpriteManager)Activator.CreateInstance(typeof(SpriteManager), true);
         FadeUtil.isFading = false;
         typeof(FadeUtil).GetField("timing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);

@@ -187,6 +187,8 @@ namespace Client.UI
 
         public void UpdateProgress()
         {
+            int totalDuration = this._GetTotalDuration();
+            this._slider.value = totalDuration != 0 ? (float)this._mMediaPlayerCtrl.GetSeekPosition() / (float)totalDuration : 0.0f;
         }
 
         public void ShowPreview(bool isShow)
