@@ -188,6 +188,7 @@ public class ApplicationModel
     {
         int type = 0;
         if (viewType == -1) return type;
+        type |= 1;
 
         if(viewType == 2)
         {
@@ -195,7 +196,7 @@ public class ApplicationModel
         }
         if(viewType == 1)
         {
-            type |= Video.TYPE_180;
+            type |= Video.TYPE_360 | Video.TYPE_180;
         }
         if(threeDType == 1)
         {

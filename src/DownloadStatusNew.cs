@@ -46,7 +46,7 @@ public class DownloadStatusNew : MonoBehaviour
 
     private bool isDownloadUI()
     {
-        return false;
+        return SceneUtil.CurrentUIType == SceneUtil.UIType.DownloadCenter;
     }
 
     public void OnClickDownloadButton()

@@ -61,6 +61,8 @@ public class AppTests
     public void InstallApp_DownloadsWithProgressPausesResumesInstallsAndLaunches()
     {
         GameObject detail = Detail(202);
+        UnityAndroidBridge.GetLocalInstalledAppInfo();
+        World.Settle();
         Device.Data["system"]["downloadSeconds"] = 10;
         Assert.Equal("升级", Button(detail));
         State(detail).OnClickInstallStartBtn();
@@ -70,15 +72,16 @@ public class AppTests
         Assert.Matches("^[1-9][0-9]?%$", percent);
 
         State(detail).OnClickDownloadBtn();
-        World.Settle(60);
-        AppDetailUI.Instance.Refresh();
-        World.Settle(20);
+        World.Settle(5);
         Assert.Equal("已暂停", Text(detail, "CenterPanel/AppstatePanel/DownloadProgress/Text").text);
 
         State(detail).OnClickDownloadBtn();
+        World.Settle(5);
+        Assert.Matches("^[1-9][0-9]?%$", Text(detail, "CenterPanel/AppstatePanel/DownloadProgress/Text").text);
         Assert.True(Engine.RunUntil(() => Button(detail) == "启动", 300));
         Assert.True(Active(detail, "CenterPanel/AppstatePanel/InstallStartAppButton"));
-        Assert.Equal(5, (int)Device.Data["apps"][2]["appVersionCode"]);
+        // The upgrade replaces the app on the desktop: two fixed tiles and three apps make one row.
+        Assert.Equal(1, VRAppListModel.Instance.GetAppRowCount());
 
         State(detail).OnClickInstallStartBtn();
         World.Settle();

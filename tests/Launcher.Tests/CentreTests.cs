@@ -192,5 +192,19 @@ public class CentreTests
         string before = ApplicationModel.videoPath;
         ApplicationModel.OnPlayOnlineVideo(Device.Java((Device.Data["streams"]["101"])));
         Assert.Equal(before, ApplicationModel.videoPath);
+
+        // With 360° saved as the play mode, a plain item still plays flat and a 180° one in the sphere.
+        World.Settle();
+        Device.Preferences["playMode"] = 1 | Video.TYPE_360;
+        ApplicationModel.LoadSavedVideoType();
+        World.Make("ElmeDor");
+        ApplicationModel.PlayOnlineVideo(new VideoResItem(Device.Java(Device.Data["modules"]["21"]["pageList"][0]["contentList"][0])));
+        Assert.True(Engine.RunUntil(() => SceneUtil.IsHomeScene, 200));
+        Assert.Equal(1, Device.Statistics["category_player/playmod_sq"]);
+        World.Make("ElmeDor");
+        ApplicationModel.PlayOnlineVideo(new VideoResItem(Device.Java(Device.Data["moreLists"]["21"][1]["pageList"][0]["contentList"][0])));
+        Assert.True(Engine.RunUntil(() => SceneUtil.Is360Scene, 200));
+        Assert.True(ApplicationModel.is180CinemaMode);
+        Assert.Equal(1, Device.Statistics["category_player/playmod_180"]);
     }
 }

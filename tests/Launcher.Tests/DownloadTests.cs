@@ -43,6 +43,7 @@ public class DownloadTests
         World.Settle(40);
         Assert.Equal(SceneUtil.UIType.DownloadCenter, SceneUtil.CurrentUIType);
         Assert.Equal(0.4f, GameObject.Find("StatusBar/Download/Image").GetComponent<Image>().fillAmount, 2);
+        Assert.False(ring.GetComponent<Button>().enabled || ring.GetComponent<Image>().enabled);
         Assert.True(Active(centre, "DownloadingPanel") && !Active(centre, "DownloadedPanel"));
         GameObject paused = Item(centre, "DownloadingPanel", 0);
         Assert.Equal("深海世界", paused.GetComponent<ThorDownloadingItemUI>().Title.text);

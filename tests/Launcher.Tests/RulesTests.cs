@@ -12,9 +12,10 @@ public class RulesTests
 {
     [Theory]
     [InlineData(-1, 1, 0)]
-    [InlineData(2, 0, Video.TYPE_360)]
-    [InlineData(1, 1, Video.TYPE_180 | Video.TYPE_LEFT_RIGHT)]
-    [InlineData(0, 2, Video.TYPE_TOP_BOTTOM)]
+    [InlineData(0, 0, 1)]
+    [InlineData(2, 0, 1 | Video.TYPE_360)]
+    [InlineData(1, 1, 1 | Video.TYPE_360 | Video.TYPE_180 | Video.TYPE_LEFT_RIGHT)]
+    [InlineData(0, 2, 1 | Video.TYPE_TOP_BOTTOM)]
     public void VideoType_FromViewAndThreeDTypes(int viewType, int threeDType, int expected)
     {
         Assert.Equal(expected, ApplicationModel.ConvertToVideoType(viewType, threeDType));

@@ -175,8 +175,11 @@ namespace com.mi.lanvarel.vr.bridgeforunity.bridge
         static void SetStatus(java.util.ArrayList ids, int status)
         {
             var wanted = ids.Items.Select(i => ((java.lang.Long)i).longValue()).ToList();
-            foreach (JObject r in Requests.Where(r => wanted.Contains((long)r["downloadId"]) && (int)r["downloadStatus"] != Done)) r["downloadStatus"] = status;
+            var changed = Requests.Where(r => wanted.Contains((long)r["downloadId"]) && (int)r["downloadStatus"] != Done).ToList();
+            foreach (JObject r in changed) r["downloadStatus"] = status;
             Device.Answer(Callback, "downloadStatusChanged", new JArray(wanted).ToString(), status);
+            // An app's package status follows its download (paused or downloading).
+            foreach (JObject r in changed.Where(r => (int)r["downloadType"] != 1)) AppBridge.getAppPackageStatus((string)r["packageName"], 0, false);
         }
 
         // A running download gains its share each frame; a finished app download is installed.
@@ -199,7 +202,7 @@ namespace com.mi.lanvarel.vr.bridgeforunity.bridge
 
     public class AppBridge
     {
-        const int NotInstalled = 0, Installing = 1, Installed_ = 3, NeedUpgrade = 4, Downloading = 5, DownloadPaused = 6, NeedPay = 10;
+        const int NotInstalled = 0, Installed_ = 3, NeedUpgrade = 4, Downloading = 5, DownloadPaused = 6, NeedPay = 10;
 
         internal static bool Installed(string packageName) { return Data.Of("apps").Any(a => (string)a["appPackageName"] == packageName); }
 
@@ -207,7 +210,12 @@ namespace com.mi.lanvarel.vr.bridgeforunity.bridge
         {
             string pkg = (string)request["packageName"];
             var apps = (JArray)Device.Data["apps"];
-            foreach (JToken old in apps.Where(a => (string)a["appPackageName"] == pkg).ToList()) old.Remove();
+            // Replacing an installed package (an upgrade) removes the old one first.
+            foreach (JToken old in apps.Where(a => (string)a["appPackageName"] == pkg).ToList())
+            {
+                old.Remove();
+                Device.Answer("setThorLauncherContentLoadCallback", "localInstalledAppInfoRemoved", pkg);
+            }
             var app = new JObject { ["appName"] = request["title"], ["appVersionCode"] = request["versionCode"] ?? 1, ["appPackageName"] = pkg, ["icon"] = Data.Of("defaultIcon") };
             apps.Add(app);
             Device.Answer("setThorLauncherContentLoadCallback", "localInstalledAppInfoAdded", JavaBean.Of(app));
