@@ -1,7 +1,8 @@
 // Stand-in for the loop scroll view asset (not the asset itself): the part that
 // LoopHorizontalScrollRect overrides and calls. RefillCells lays cells out from the start, making
 // copies of prefabSource under content; each new cell gets its index through the ScrollCellIndex
-// message, and cells are added until they cover the view.
+// message, and cells are added until they cover the view. After the content moves (a drag or a
+// scroll), LateUpdate adds and removes cells at either end until nothing more changes.
 namespace UnityEngine.UI
 {
     public abstract class LoopScrollRect : EventSystems.UIBehaviour
@@ -35,6 +36,11 @@ namespace UnityEngine.UI
             }
             itemTypeStart = itemTypeEnd = 0;
             content.localPosition = Vector3.zero;
+            LateUpdate();
+        }
+
+        protected virtual void LateUpdate()
+        {
             for (int guard = 0; guard < 1000 && UpdateItems(ViewBounds(), ContentBounds()); guard++) { }
         }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using Client.ByAndroid.Bridge;
 using Client.UI.Disc;
@@ -114,10 +115,16 @@ public class WidgetTests
         list.SetActive(true);
         Engine.Step();
         Transform content = scroll.content;
-        Assert.Equal(4, content.childCount);
-        Assert.Equal("Cell 0", content.GetChild(0).name);
-        Assert.Equal("Cell 3", content.GetChild(3).name);
+        System.Func<string> cells = () => string.Join(",", Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i).name));
+        Assert.Equal("Cell 0,Cell 1,Cell 2,Cell 3", cells());
         Assert.Equal(150, content.GetChild(1).GetComponent<LayoutElement>().preferredWidth);
+        // A drag moves the content: cells leave at one end and come at the other, with their indexes.
+        content.localPosition = new Vector3(-500, 0, 0);
+        Engine.Step();
+        Assert.Equal("Cell 4,Cell 5,Cell 6,Cell 7,Cell 8", cells());
+        content.localPosition += new Vector3(500, 0, 0);
+        Engine.Step();
+        Assert.Equal("Cell 0,Cell 1,Cell 2,Cell 3,Cell 4", cells());
 
         scroll.prefabSource = World.Make("Templates/Label");
         scroll.prefabSource.GetComponent<LayoutElement>().preferredWidth = 40;
