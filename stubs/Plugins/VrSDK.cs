@@ -8,7 +8,6 @@ public enum Eyes { Left, Right, Center }
 
 public struct MiTransform
 {
-    public Vector3 Position;
     public Quaternion Rotation;
 }
 
@@ -63,8 +62,7 @@ public class MiCamera : MonoBehaviour
 
 public static class NativePluginEvents
 {
-    public static int SplitLine { get; private set; }
-    public static void EnableSplitLine(int enable) { SplitLine = enable; }
+    public static void EnableSplitLine(int enable) { }
 }
 
 public class GazeReticle : MonoBehaviour

@@ -13,7 +13,7 @@ namespace UnityEngine
         public AndroidJavaException(string message) : base(message) { }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         internal readonly Type _class;
         internal readonly object _object;
@@ -94,8 +94,6 @@ namespace UnityEngine
             if (f == null) throw new AndroidJavaException("java.lang.NoSuchFieldError: " + fieldName);
             return Convert<T>(f.GetValue(null));
         }
-
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

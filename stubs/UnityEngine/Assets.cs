@@ -130,14 +130,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
+        public void Play() { }
     }
 
     public class Animation : Behaviour
     {
-        public string playing { get; private set; }
-        public bool Play(string animation) { playing = animation; return true; }
+        public bool Play(string animation) { return true; }
     }
 
     public class Animator : Behaviour { }

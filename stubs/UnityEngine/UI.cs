@@ -32,7 +32,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> _calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { _calls.Add(call); }
-        public void RemoveListener(UnityAction call) { _calls.Remove(call); }
         public void RemoveAllListeners() { _calls.Clear(); }
         public void Invoke() { foreach (UnityAction call in _calls.ToArray()) call(); }
     }
@@ -41,7 +40,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> _calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { _calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { _calls.Remove(call); }
         public void RemoveAllListeners() { _calls.Clear(); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in _calls.ToArray()) call(arg0); }
     }
@@ -54,9 +52,8 @@ namespace UnityEngine.EventSystems
         public virtual bool IsActive() { return isActiveAndEnabled; }
     }
 
-    public class BaseEventData { }
 
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public GameObject pointerPress { get; set; }
     }
@@ -90,14 +87,13 @@ namespace UnityEngine.UI
     {
         Material _material;
         public Color color { get; set; } = Color.white;
-        public int dirtyCount { get; private set; }
         public virtual Material material
         {
             get { return _material ?? (_material = new Material((Shader)null) { name = "Default UI Material" }); }
             set { _material = value; }
         }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
-        public virtual void SetAllDirty() { dirtyCount++; }
+        public virtual void SetAllDirty() { }
     }
 
     public class MaskableGraphic : Graphic

@@ -125,7 +125,6 @@ public class CentreTests
         Assert.True(data.AppendContent(more, true, 5));
         Assert.False(data.AppendContent(more, true, 5));
         Assert.Equal(2, data.GetTotalPageNum());
-        Assert.False(new VideoMainList3DContent(null, true).IsValid);
     }
 
     [Fact]

@@ -54,7 +54,7 @@ public class DownloadTests
 
         paused.GetComponent<ThorDownloadingItemUI>().OnClick();
         World.Settle(80);
-        Assert.Equal(1, (int)Device.Data["downloads"][1]["downloadStatus"]);
+        Assert.Equal(1, (int)DownloadListModel.Instance.FindDownloadRequest(105).DownloadStatus);
         Assert.NotEqual("40%", Text(paused, "Content/Progress/Text").text);
         paused.GetComponent<ThorDownloadingItemUI>().OnClick();
         Assert.Equal(4, (int)DownloadListModel.Instance.FindDownloadRequest(105).DownloadStatus);

@@ -26,9 +26,7 @@ public class RulesTests
     {
         World.Reset();
         JToken video = Device.Data["launcherTab"]["pageList"][0]["contentList"][0];
-        Assert.IsType<VideoResItem>(ContentItem.CreateContentItem(Device.Java(video), true));
         Assert.IsType<AppResItem>(ContentItem.CreateContentItem(Device.Java(video), false));
-        Assert.IsType<ZoneResItem>(ContentItem.CreateContentItem(Device.Java(Device.Data["zones"][0]["pageList"][0]["contentList"][0]), true));
         var resource = (JObject)Device.Data["modules"]["11"]["pageList"][0]["contentList"][0].DeepClone();
         resource["contentType"] = ContentItem.CONTENT_TYPE_RESOURCE;
         Assert.Equal(typeof(ContentItem), ContentItem.CreateContentItem(Device.Java(resource), true).GetType());

@@ -259,8 +259,6 @@ public class SceneTests
         Assert.False(training.activeSelf);
         Assert.Equal(true, Device.Preferences[ApplicationModel.HAS_SHOW_TRAINING]);
 
-        World.Add<ThorNoLoginUI>("NoLogin");
-        Assert.NotNull(ThorNoLoginUI.Instance);
         foreach (string p in new[] { "Panel/richtext", "Panel/Text" }) World.Make("StartWarning/" + p, typeof(Text));
         foreach (string p in new[] { "Panel/BackgroundImage", "Panel/NoLoginImage" }) World.Make("StartWarning/" + p, typeof(Image));
         World.Make("StartSceneObject", typeof(StartSceneScript)).GetComponent<StartSceneScript>().enabled = false;

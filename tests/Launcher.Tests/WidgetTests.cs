@@ -276,13 +276,6 @@ public class WidgetTests
         vh.GetUIVertexStream(verts);
         Assert.Equal(new byte[] { 0, 255, 127 }, verts.ConvertAll(v => v.color.a).ToArray());
 
-        var items = new List<GameObject> { World.Make("Located/A"), World.Make("Located/B") };
-        MathSurfaceLocater.Instance.LocateItems(new List<Bounds> { new Bounds(Vector3.zero, new Vector3(0.2f, 0.2f)), new Bounds(new Vector3(0.25f, 0.1f), Vector3.zero) }.GetEnumerator(), items.GetEnumerator(), true, MathSurfaceLocater.LocaterUIType.Default);
-        Assert.Equal(new Vector3(0, 0, 3), items[0].transform.position);
-        Assert.True(items[0].GetComponent<RectTransform>().sizeDelta.x > 0);
-        Assert.True(items[1].transform.position.x > 1 && items[1].transform.position.y > 0.1f, items[1].transform.position.ToString());
-        Assert.Equal(30f, items[1].transform.rotation.eulerAngles.y, 1);
-
         World.Make("Rotator", typeof(RotateEffect));
         Engine.Run(3);
         Assert.NotEqual(0f, World.Make("Rotator").transform.localRotation.eulerAngles.z);

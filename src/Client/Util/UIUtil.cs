@@ -7,16 +7,10 @@ namespace Client.Util
     {
         public static readonly Color BUTTON_SELECTED_COLOR = Constants.V1C_BLUE;
         public static readonly Color MENU_DEFAULT_BACKGROUND_COLOR = new Color(1f, 1f, 1f, 0.1f);
-        public static readonly Color BUTTON_DISABLE_COLOR = new Color(1f, 1f, 1f, 0.3f);
 
         public static void EnableButton(Button button, bool enabled)
         {
             button.interactable = enabled;
-            Image image = button.GetComponent<Image>();
-            if (null != image)
-            {
-                image.color = enabled ? Color.white : BUTTON_DISABLE_COLOR;
-            }
         }
 
         public static void HighLightSelectButton(Button button, bool isHighLight)

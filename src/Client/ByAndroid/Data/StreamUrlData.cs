@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Client.Util;
 using UnityEngine;
 
 namespace Client.ByAndroid.Data
@@ -13,11 +14,8 @@ namespace Client.ByAndroid.Data
 
         public StreamUrlData(AndroidJavaObject data)
         {
-            AndroidJavaObject sources = data.Call<AndroidJavaObject>("getSources");
-            int size = sources.Call<int>("size");
-            for (int i = 0; i < size; i++)
+            foreach (AndroidJavaObject source in DataUtil.ToList<AndroidJavaObject>(data.Call<AndroidJavaObject>("getSources")))
             {
-                AndroidJavaObject source = sources.Call<AndroidJavaObject>("get", i);
                 string name = source.Call<string>("getName");
                 string url = source.Call<string>("getUrl");
                 if (!_urlMap.ContainsKey(name))

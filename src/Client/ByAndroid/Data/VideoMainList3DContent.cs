@@ -23,11 +23,9 @@ namespace Client.ByAndroid.Data
         {
             Rows = data.Call<int>("getRows");
             Columns = data.Call<int>("getColumns");
-            AndroidJavaObject contentList = data.Call<AndroidJavaObject>("getContentList");
-            int size = contentList.Call<int>("size");
-            for (int i = 0; i < size; i++)
+            foreach (AndroidJavaObject content in DataUtil.ToList<AndroidJavaObject>(data.Call<AndroidJavaObject>("getContentList")))
             {
-                _contentItems.Add(ContentItem.CreateContentItem(contentList.Call<AndroidJavaObject>("get", i), isFromVideoCenter));
+                _contentItems.Add(ContentItem.CreateContentItem(content, isFromVideoCenter));
             }
         }
 
@@ -61,11 +59,9 @@ namespace Client.ByAndroid.Data
             }
             try
             {
-                AndroidJavaObject pageList = data.Call<AndroidJavaObject>("getPageList");
-                int size = pageList.Call<int>("size");
-                for (int i = 0; i < size; i++)
+                foreach (AndroidJavaObject page in DataUtil.ToList<AndroidJavaObject>(data.Call<AndroidJavaObject>("getPageList")))
                 {
-                    _pages.Add(new PageItem(pageList.Call<AndroidJavaObject>("get", i), isFromVideoCenter));
+                    _pages.Add(new PageItem(page, isFromVideoCenter));
                 }
                 IsValid = true;
             }

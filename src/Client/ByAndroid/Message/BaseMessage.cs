@@ -122,11 +122,6 @@ namespace Client.ByAndroid.Message
             this.orderId = orderId;
             this.feeValue = feeValue;
         }
-
-        public override string ToString()
-        {
-            return "isSuccessful=" + isSuccessful + ",orderId=" + orderId + ",feeValue=" + feeValue;
-        }
     }
 
     public class AppPurchaseQueryMessage : BaseMessage

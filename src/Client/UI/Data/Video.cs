@@ -75,7 +75,7 @@ namespace Client.UI.Data
         }
 
         /// <summary>
-        /// SpriteManager加载完成时的key：在线地址、缩略图地址或本地视频缩略图的路径
+        /// SpriteManager加载完成时的key：在线地址或本地视频缩略图的路径
         /// </summary>
         public bool IsMatchUrl(string url)
         {
@@ -83,7 +83,7 @@ namespace Client.UI.Data
             {
                 return false;
             }
-            if (url.Equals(ImageUrl) || url.Equals(ThumbnailUrl))
+            if (url.Equals(ImageUrl))
             {
                 return true;
             }
