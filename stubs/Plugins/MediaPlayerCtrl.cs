@@ -4,7 +4,7 @@
 // or one of its sources). Like the player's Java side it answers through ShortMessageQueue: a stream
 // buffers for its bufferingSeconds with rising percents, then is prepared; a stream without a
 // duration (live) is not seekable, which it reports when prepared and on each seek; other seeks
-// complete.
+// complete. The stereo mode is the renderer's, which is not rebuilt: SetStereoMode does nothing.
 using System.Linq;
 using Client.ByAndroid.Message;
 using Headset;
@@ -23,7 +23,6 @@ public class MediaPlayerCtrl : MonoBehaviour
     public bool manualSeek;
 
     private MEDIAPLAYER_STATE _state = MEDIAPLAYER_STATE.NOT_READY;
-    private STEREO_MODE _stereoMode;
     private string _path;
     private float _position;
     private int _duration;
@@ -56,7 +55,6 @@ public class MediaPlayerCtrl : MonoBehaviour
         _bufferSeconds = stream != null ? (float?)stream["bufferingSeconds"] ?? 0 : 0;
         _buffered = 0;
         _preparing = true;
-        _stereoMode = ApplicationModel.StereoMode;
         _state = string.IsNullOrEmpty(path) ? MEDIAPLAYER_STATE.ERROR : MEDIAPLAYER_STATE.PLAYING;
     }
 
@@ -111,8 +109,7 @@ public class MediaPlayerCtrl : MonoBehaviour
     public int GetSeekPosition() { return (int)_position; }
     public int GetDuration() { return _duration; }
     public MEDIAPLAYER_STATE GetCurrentState() { return _state; }
-    public STEREO_MODE GetStereoMode() { return _stereoMode; }
-    public void SetStereoMode(STEREO_MODE mode) { _stereoMode = mode; }
+    public void SetStereoMode(STEREO_MODE mode) { }
 
     // Buffering percent from the player; playback waits until the buffer is full.
     public void SetPercent(int percent) { IsBuffering = percent < 100; }

@@ -102,12 +102,8 @@ public class LaserPointer : MonoBehaviour
 
 public static class TalriRixUtil
 {
-    public const int NO_TIME_WARP_LAYER = 8;
-    public static void SetIntoNoTimeWarpLayerRecursively(GameObject go)
-    {
-        go.layer = NO_TIME_WARP_LAYER;
-        for (int i = 0; i < go.transform.childCount; i++) SetIntoNoTimeWarpLayerRecursively(go.transform.GetChild(i).gameObject);
-    }
+    // The render layer matters to the headset's renderer only, which is not rebuilt here.
+    public static void SetIntoNoTimeWarpLayerRecursively(GameObject go) { }
 }
 
 namespace TalriRix.Util

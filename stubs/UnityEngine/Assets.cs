@@ -63,11 +63,9 @@ namespace UnityEngine
     {
         readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
         readonly Dictionary<string, Texture> _textures = new Dictionary<string, Texture>();
-        public Shader shader { get; set; }
-        public Material(Shader shader) { this.shader = shader; }
+        public Material(Shader shader) { }
         public Material(Material source)
         {
-            shader = source.shader;
             _floats = new Dictionary<string, float>(source._floats);
             _textures = new Dictionary<string, Texture>(source._textures);
             mainTextureScale = source.mainTextureScale;

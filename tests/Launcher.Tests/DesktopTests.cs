@@ -44,7 +44,14 @@ public class DesktopTests
         grid.Find("App3").GetComponent<ThorAppItemUI>().OnClick();
         World.Settle(30);
         Assert.Contains("UtilsBridge.startApp(com.talririx.deepsea)", Device.Calls);
-        Assert.False(desktop.gameObject.activeSelf);
+        Assert.False(desktop.gameObject.activeSelf || SceneUtil.IsDesktop);
+
+        // The headset brings the launcher forward: the desktop shows again, fading in.
+        CallByAndroid.Instance.openTarget("launcher");
+        Engine.Run(3);
+        Assert.True(desktop.gameObject.activeSelf && desktop.GetComponent<CanvasGroup>().alpha < 1);
+        Engine.RunSeconds(0.6f);
+        Assert.Equal(1f, desktop.GetComponent<CanvasGroup>().alpha);
     }
 
     [Fact]

@@ -102,7 +102,7 @@ public class PlayerTests
         Assert.Equal(UIUtil.BUTTON_SELECTED_COLOR, ui.Normal2DBtn.GetComponent<Image>().color);
 
         World.Click(ui.LeftRight3DBtn.gameObject);
-        Assert.Equal(MediaPlayerCtrl.STEREO_MODE.STEREO_MODE_LEFT_RIGHT, Media.GetStereoMode());
+        Assert.Equal(MediaPlayerCtrl.STEREO_MODE.STEREO_MODE_LEFT_RIGHT, ApplicationModel.StereoMode);
         Assert.Equal(1 | Video.TYPE_LEFT_RIGHT, Device.Preferences["/storage/emulated/0/TALRIRIX/video/501.mp4"]);
         Assert.Equal(1, Device.Statistics["category_player/playmod_sq_lr"]);
         World.Click(ui.NormalFullViewBtn.gameObject);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Client.Action;
-using Client.ByAndroid.Bridge;
 using Client.UI.Common;
 using Client.UI.Message;
 using Client.UI.Thor;
@@ -78,20 +77,6 @@ public class SceneTests
         Assert.True(faded);
         Assert.False(centre.activeSelf);
         Assert.Equal(0f, GameObject.Find("leftSphere").GetComponent<MeshRenderer>().material.GetFloat("_AlphaMask"));
-
-        // An app started from the desktop hides it; the headset's openTarget shows it again, fading in.
-        SceneUtil.Show(SceneUtil.UIType.Desktop);
-        UnityAndroidBridge.GetLocalInstalledAppInfo();
-        World.Settle();
-        desktop.transform.Find("ScrollArea/VrApp/App3").GetComponent<ThorAppItemUI>().OnClick();
-        World.Settle();
-        Assert.Contains("UtilsBridge.startApp(com.talririx.deepsea)", Device.Calls);
-        Assert.False(desktop.activeSelf || SceneUtil.IsDesktop);
-        CallByAndroid.Instance.openTarget("launcher");
-        Engine.Run(3);
-        Assert.True(desktop.activeSelf && desktop.GetComponent<CanvasGroup>().alpha < 1);
-        Engine.RunSeconds(0.6f);
-        Assert.Equal(1f, desktop.GetComponent<CanvasGroup>().alpha);
 
         World.Scene(1);
         Engine.SceneLoaded += index =>

@@ -140,17 +140,15 @@ namespace Client.Util
                 if (null != shown)
                 {
                     CanvasGroup group = shown.GetComponent<CanvasGroup>();
-                    if (needFade && null == group)
-                    {
-                        group = shown.gameObject.AddComponent<CanvasGroup>();
-                    }
-                    if (null != group)
-                    {
-                        group.alpha = needFade ? 0 : 1;
-                    }
                     if (needFade)
                     {
+                        group = null != group ? group : shown.gameObject.AddComponent<CanvasGroup>();
+                        group.alpha = 0;
                         shown.StartCoroutine(_FadeIn(group));
+                    }
+                    else if (null != group)
+                    {
+                        group.alpha = 1;
                     }
                 }
                 if (null != onShown)
