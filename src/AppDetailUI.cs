@@ -99,9 +99,9 @@ public class AppDetailUI : MonoBehaviour
 
         if (!object.ReferenceEquals(AccountInfo, null) && !object.ReferenceEquals(CurrentAppDetailInfo, null))
         {
-            // Price is sent in hundredths, so a Price of 12 becomes 1200; the int cast drops any
-            // remaining fraction.
-            UnityAndroidBridge.createAppPurchaseOrder(AccountInfo.OpenId, CurrentAppDetailInfo.ID, CurrentAppDetailInfo.PackageName, (int)(CurrentAppDetailInfo.Price * 100.0));
+            // Price is sent in hundredths, so a Price of 12 becomes 1200; rounding keeps 4.35, which is
+            // a little under 435 hundredths in binary, at 435.
+            UnityAndroidBridge.createAppPurchaseOrder(AccountInfo.OpenId, CurrentAppDetailInfo.ID, CurrentAppDetailInfo.PackageName, (int)Math.Round(CurrentAppDetailInfo.Price * 100.0));
         }
     }
 

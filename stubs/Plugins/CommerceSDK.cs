@@ -48,6 +48,7 @@ public class CommerceManager
 
     public void CreateBill(string orderId, string productName, string openId, int feeValue)
     {
+        Device.Record("CommerceManager.CreateBill", new object[] { orderId, productName, openId, feeValue });
         var args = new BillCreatedEventArgs { OrderId = orderId, Code = string.IsNullOrEmpty(orderId) ? BillCreatedEventArgs.EnumCode.Failed : BillCreatedEventArgs.EnumCode.Success };
         NextFrame(() => { if (BillCreated != null) BillCreated(this, args); });
     }

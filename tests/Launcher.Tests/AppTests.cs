@@ -112,22 +112,30 @@ public class AppTests
     public void Purchase_LogsInOrdersBillsAndStaysUnpaid()
     {
         GameObject detail = Detail(203);
-        Assert.Equal("￥18.00", Button(detail));
+        Device.Data["appDetails"]["203"]["price"] = 4.35;
+        UnityAndroidBridge.GetAppDetailInfo(203);
+        World.Settle();
+        Assert.Equal("￥4.35", Button(detail));
         State(detail).OnClickInstallStartBtn();
         Assert.True(AppDetailUI.IsLogining);
         Assert.False(AppDetailUI.EnableClickDetect);
         Assert.True(Device.Preferences[ApplicationModel.NEED_CHECK_PAY] is bool b && b);
         World.Settle();
         Assert.Equal("openid-18201356", AppDetailUI.AccountInfo.OpenId);
-        Assert.Contains("PaymentBridge.createAppPurchaseOrder(openid-18201356, 203, com.talririx.spacefarm, 1800)", Device.Calls);
+        Assert.Contains("PaymentBridge.createAppPurchaseOrder(openid-18201356, 203, com.talririx.spacefarm, 435)", Device.Calls);
         Assert.StartsWith("order-", AppDetailUI.CurrentAppDetailInfo.OrderId);
+        Assert.Contains("CommerceManager.CreateBill(" + AppDetailUI.CurrentAppDetailInfo.OrderId + ", 太空农场, openid-18201356, 435)", Device.Calls);
+        Device.Calls.Clear();
+        UnityCallback.Proxies["setAppSdkLoginCallback"].Invoke("appSdkLoginFinished", new object[] { true, "openid-18201356" });
+        World.Settle();
+        Assert.Contains("PaymentBridge.createAppPurchaseOrder(openid-18201356, 203, com.talririx.spacefarm, 435)", Device.Calls);
 
         detail.SetActive(false);
         detail.SetActive(true);
         World.Settle();
         Assert.True(Device.Called("PaymentBridge.queryAppPurchaseResult"));
         Assert.False(AppDetailUI.NeedAutoDownload);
-        Assert.Equal("￥18.00", Button(detail));
+        Assert.Equal("￥4.35", Button(detail));
         Assert.False(Device.Called("DownloadListBridge.downloadAppForThor"));
     }
 

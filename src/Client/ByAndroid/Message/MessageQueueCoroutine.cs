@@ -277,7 +277,7 @@ namespace Client.ByAndroid.Message
                         else
                         {
                             AppDetailInfo currAppDetailInfo = AppDetailUI.CurrentAppDetailInfo;
-                            UnityAndroidBridge.createAppPurchaseOrder(appSdkLoginMessage.OpenId, currAppDetailInfo.ID, currAppDetailInfo.PackageName, (int)(currAppDetailInfo.Price * 100));
+                            UnityAndroidBridge.createAppPurchaseOrder(appSdkLoginMessage.OpenId, currAppDetailInfo.ID, currAppDetailInfo.PackageName, (int)System.Math.Round(currAppDetailInfo.Price * 100));
                         }
                         break;
                     case "appPurchaseOrderCreated":
@@ -297,7 +297,7 @@ namespace Client.ByAndroid.Message
                             if (null != CommerceManager.Instance)
                             {
                                 CommerceManager.Instance.CreateBill(currAppDetailInfo.OrderId, currAppDetailInfo.Name,
-                                    AppDetailUI.AccountInfo.OpenId, (int)(currAppDetailInfo.Price * 100));
+                                    AppDetailUI.AccountInfo.OpenId, (int)System.Math.Round(currAppDetailInfo.Price * 100));
                             }
                         }
                         break;
