@@ -287,11 +287,11 @@ public class AppBannerPanel : MonoBehaviour
         {
             _baselineSlotPositions = _slotPositions7;
         }
-        else if (screenshots.Count == 7)
+        else if (screenshots.Count >= 7)
         {
             _baselineSlotPositions = _slotPositions7;
         }
-        else if (screenshots.Count > 4 && screenshots.Count < 6)
+        else if (screenshots.Count > 4 && screenshots.Count < 7)
         {
             _baselineSlotPositions = _slotPositions5;
         }

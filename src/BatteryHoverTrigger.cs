@@ -13,7 +13,7 @@ public class BatteryHoverTrigger : EventTrigger
 
     public override void OnPointerEnter(PointerEventData eventData)
     {
-        base.OnPointerDown(eventData);
+        base.OnPointerEnter(eventData);
         if (null == _bubble)
         {
             return;
@@ -23,7 +23,7 @@ public class BatteryHoverTrigger : EventTrigger
 
     public override void OnPointerExit(PointerEventData eventData)
     {
-        base.OnPointerDown(eventData);
+        base.OnPointerExit(eventData);
         if (null == _bubble)
         {
             return;

@@ -50,6 +50,7 @@ public class CallByAndroid : MonoBehaviour
     {
         AndroidJavaClass jc = new AndroidJavaClass("com.mi.dlabs.vr.bridgeforunity.callback.UnityCallback");
         jc.CallStatic(funcName, proxy);
+        jc.Dispose();
     }
 	
 	void OnDestroy()

@@ -36,7 +36,7 @@ public class Gradient : BaseMeshEffect
              for (int index = 0; index < count; index++) 
              { 
                  UIVertex neighborVertex = vertexList[index];    
-                 neighborVertex.color.a = (byte)(Mathf.Clamp01((neighborVertex.position.y - bottomY) / height) * 255);
+                 neighborVertex.color = Color32.Lerp(bottomColor, topColor, (neighborVertex.position.y - bottomY) / height);
                  vertexList[index] = neighborVertex;
              } 
          } 

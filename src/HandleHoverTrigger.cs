@@ -14,7 +14,7 @@ public class HandleHoverTrigger : EventTrigger
 
     public override void OnPointerEnter(PointerEventData eventData)
     {
-        base.OnPointerDown(eventData);
+        base.OnPointerEnter(eventData);
         if (null == _bubble)
         {
             return;
@@ -28,7 +28,7 @@ public class HandleHoverTrigger : EventTrigger
 
     public override void OnPointerExit(PointerEventData eventData)
     {
-        base.OnPointerDown(eventData);
+        base.OnPointerExit(eventData);
         if (null == _bubble)
         {
             return;

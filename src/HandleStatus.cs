@@ -54,7 +54,7 @@ public class HandleStatus :MonoBehaviour, HandlerUtil.HandlerListener
 
     void Update()
     {
-        if (InputManager.ControllerState.ConnectionState == ConnectionState.Connecting)
+        if (InputManager.ControllerState != null && InputManager.ControllerState.ConnectionState == ConnectionState.Connecting)
         {
             if (updateCounter.Increase(Time.deltaTime))
             {
@@ -70,7 +70,7 @@ public class HandleStatus :MonoBehaviour, HandlerUtil.HandlerListener
 
     public void onStateChanged(ConnectionState status)
     {
-        if (status == ConnectionState.Disconnected || status == ConnectionState.Error)
+        if (status == ConnectionState.Disconnected || status == ConnectionState.Error || status == ConnectionState.Scanning)
         {
             imgHandle.sprite = handleOffline;
             txtStatus.gameObject.SetActive(true);

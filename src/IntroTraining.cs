@@ -24,6 +24,7 @@ public class IntroTraining:MonoBehaviour
 
 	void OnEnable()
 	{
+		_CountTime = 3;
 		_TimerID = Client.Util.Timer.CyclicExecute(1,updateCountDown);
 	}
 

@@ -146,7 +146,7 @@ public class ThorTV : MonoBehaviour
         if (null != _recommandList && _recommandList.Count > 0)
         {
             int length = _recommandList.Count;
-            for(int i = 1; i < length; ++ i)
+            for(int i = 1; i <= length; ++ i)
             {
                 // 'length' make sure result is positive.
                 int index = (_currentIndex + i + length) % length;

@@ -30,14 +30,14 @@ public class UIHintTextEffect : EventTrigger
 
 	public override void OnPointerEnter(PointerEventData eventData)
 	{
-		base.OnPointerDown (eventData);
+		base.OnPointerEnter (eventData);
 
 		this._hintTextGo.SetActive (true);
 	}
 
 	public override void OnPointerExit(PointerEventData eventData)
 	{
-		base.OnPointerDown (eventData);
+		base.OnPointerExit (eventData);
 
 		this._hintTextGo.SetActive (false);
 	}

@@ -42,7 +42,7 @@ public class WarningUI : MonoBehaviour
 
     void OnDestroy()
     {
-        Instance = this;
+        Instance = null;
     }
 
     void _OnUpdownScroll(bool isUp)

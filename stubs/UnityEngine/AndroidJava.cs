@@ -13,7 +13,7 @@ namespace UnityEngine
         public AndroidJavaException(string message) : base(message) { }
     }
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         internal readonly Type _class;
         internal readonly object _object;
@@ -87,6 +87,9 @@ namespace UnityEngine
             if (f == null) throw new AndroidJavaException("java.lang.NoSuchFieldError: " + fieldName);
             return Convert<T>(f.GetValue(_object));
         }
+
+        // Releases the Java reference; the stand-in holds none.
+        public void Dispose() { }
 
         public T GetStatic<T>(string fieldName)
         {

@@ -248,7 +248,7 @@ namespace UnityEngine
     }
 
     // Loads file:// and plain paths from disk; done on the next frame.
-    public class WWW
+    public class WWW : IDisposable
     {
         readonly int _frame;
         public byte[] bytes { get; private set; }
@@ -276,6 +276,7 @@ namespace UnityEngine
         }
 
         public void LoadImageIntoTexture(Texture2D texture) { texture.LoadImage(bytes); }
+        public void Dispose() { bytes = null; }
     }
 }
 

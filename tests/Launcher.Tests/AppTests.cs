@@ -49,6 +49,13 @@ public class AppTests
         Assert.Equal("启动", Button(detail));
         Assert.NotNull(detail.transform.Find("CenterPanel/BannerPanel/Slot2/Image").GetComponent<Image>().sprite);
         Assert.False(Active(detail, "CenterPanel/BannerPanel/Slot3"));
+        // Six screenshots take the five-slot layout.
+        var shots = (Newtonsoft.Json.Linq.JArray)Device.Data["appDetails"]["201"]["screenshotUrlList"];
+        for (int i = 0; i < 3; i++) shots.Add("http://img.talririx.example/shot2.png");
+        UnityAndroidBridge.GetAppDetailInfo(201);
+        World.Settle();
+        Assert.True(Active(detail, "CenterPanel/BannerPanel/Slot4"));
+        Assert.False(Active(detail, "CenterPanel/BannerPanel/Slot5"));
 
         AppDetailUI.Instance.OnClickReturnButton();
         Assert.Equal(SceneUtil.UIType.Desktop, SceneUtil.CurrentUIType);

@@ -55,6 +55,10 @@ public class CentreTests
         Assert.False(Active(centre, "Menu/MenuItem3"));
         Assert.Equal("精选", Text(centre, "Title").text);
         Assert.Equal(new[] { "星际射手", "深海漫游", "太空农场" }, Titles(centre, 0));
+        var bounds = AppLauncherMenuModel.Instance.GetMenuItemBoundsEnumerator();
+        int slots = 0;
+        while (bounds.MoveNext()) slots++;
+        Assert.Equal(7, slots);
         Assert.IsType<AppResItem>(FirstItem());
         Assert.Equal(new[] { "音乐节奏" }, Titles(centre, 1));
         World.Click(centre.transform.Find("PageControl/PageDownBtn/NormalImage").gameObject);
@@ -71,6 +75,12 @@ public class CentreTests
         Assert.Equal(SceneUtil.UIType.Desktop, SceneUtil.CurrentUIType);
         Assert.False(centre.activeSelf);
         Assert.True(ThorDesktopUI.Instance.gameObject.activeSelf);
+
+        // The local app tab fills the app menu as the remote one does.
+        AppLauncherMenuModel.Instance.ResetData((MainListContentAdapter)null);
+        Client.ByAndroid.Bridge.UnityAndroidBridge.GetLocalApp3DMainTab();
+        World.Settle();
+        Assert.Equal("射击", AppLauncherMenuModel.Instance.GetMenuName(1));
     }
 
     static ContentItem FirstItem()

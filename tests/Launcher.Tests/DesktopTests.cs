@@ -1,4 +1,6 @@
 using Client.ByAndroid.Bridge;
+using Client.ByAndroid.Data;
+using Client.UI.Data;
 using Client.Controller;
 using Client.UI.Model;
 using Client.UI.Thor;
@@ -37,6 +39,15 @@ public class DesktopTests
         Assert.False(grid.Find("App5").gameObject.activeSelf);
         Image icon = grid.Find("App2/ImageContainer/Image").GetComponent<Image>();
         Assert.Equal(64, icon.sprite.texture.width);
+        // The older app page moves its items by the offset it is given.
+        World.Make("Apps/App0/ImageContainer/Image", typeof(Image));
+        World.Make("Apps/App0/Text", typeof(Text));
+        World.Make("Apps/App0", typeof(Client.UI.View.AppItemUI));
+        var apps = World.Add<Client.UI.View.InfiniteContentPageUI>("Apps");
+        Engine.Step();
+        Vector3 before = apps.transform.GetChild(0).position;
+        apps.SetOffsetY(0.2f);
+        Assert.NotEqual(before, apps.transform.GetChild(0).position);
 
         VRAppListModel.Instance.OnAppDeleted("com.talririx.cinema");
         Assert.False(grid.Find("App4").gameObject.activeSelf);
@@ -69,6 +80,14 @@ public class DesktopTests
         Assert.NotNull(page.Find("MarketingItem (3)/CateImage").GetComponent<Image>().sprite);
         Assert.NotNull(video.transform.Find("Image").GetComponent<Image>().sprite);
         Assert.True(Active(video, "Hover/DownloadState/DownloadBtn"));
+        // The zone tile rebound to a category and back shows its logo, then to a local video its title.
+        var tile = page.Find("MarketingItem (3)").GetComponent<ThorMarketingItemUI>();
+        foreach (int i in new[] { 2, 3 })
+            tile.BindVideo(new Video { OnlineContent = ContentItem.CreateContentItem(Device.Java(Device.Data["launcherTab"]["pageList"][0]["contentList"][i]), true) });
+        Assert.Equal(1f, tile.transform.Find("CateImage").GetComponent<Image>().color.a);
+        tile.BindVideo(new Video { Name = "海边日落" });
+        Assert.False(Active(tile.gameObject, "CateText") || Active(tile.gameObject, "CateImage"));
+        Assert.True(Active(tile.gameObject, "Hover/Title"));
 
         page.Find("MarketingItem (2)").GetComponent<ThorMarketingItemUI>().OnClick();
         World.Settle();

@@ -86,6 +86,20 @@ public class DownloadTests
         Engine.Step();
         Assert.True(Active(centre, "DownloadedPanel") && !Active(centre, "DownloadingPanel"));
         Assert.True(Active(centre, "DownloadingPanel/BackgroundImage"));
+
+        // The shown list changes: the first tile now holds the app, then the list empties.
+        var downloads = (Newtonsoft.Json.Linq.JArray)Device.Data["downloads"];
+        downloads.RemoveAt(0);
+        downloads.RemoveAt(0);
+        UnityAndroidBridge.GetVideoDownloadList();
+        UnityAndroidBridge.GetAppDownloadList();
+        World.Settle();
+        Assert.Equal("已安装", Text(Item(centre, "DownloadedPanel", 0), "Hover/DownloadedText").text);
+        downloads.Clear();
+        UnityAndroidBridge.GetVideoDownloadList();
+        UnityAndroidBridge.GetAppDownloadList();
+        World.Settle();
+        Assert.True(Active(centre, "DownloadedPanel/BackgroundImage"));
     }
 
     static VideoResItem Video101() { return (VideoResItem)ContentItem.CreateContentItem(Device.Java(Device.Data["launcherTab"]["pageList"][0]["contentList"][0]), true); }
@@ -135,6 +149,13 @@ public class DownloadTests
         Material screen = tv.GetComponent<MeshRenderer>().material;
         Assert.NotNull(screen.mainTexture);
         Assert.Equal(64, screen.mainTexture.width);
+        // A list of one item still shows it.
+        ((Newtonsoft.Json.Linq.JArray)Device.Data["recommend"]["recommendDataList"]).RemoveAt(1);
+        UnityAndroidBridge.GetDesktopRemoteMainTab();
+        World.Settle();
+        ThorTV single = World.Make("TV1", typeof(MeshRenderer), typeof(ThorTV)).GetComponent<ThorTV>();
+        Engine.RunSeconds(15);
+        Assert.NotNull(single.GetComponent<MeshRenderer>().material.mainTexture);
 
         tv.OnClick();
         World.Settle();

@@ -98,10 +98,13 @@ public class StatusTests
     {
         Launcher();
         Desktop();
-        InputManager.ControllerState = new ControllerState { ConnectionState = ConnectionState.Connected, BatteryPercentRemaining = 64 };
         World.Make("Status/HandleBubble/TxtStatus", typeof(Text));
         World.Make("Status/ImgStatusBar/HandleBubble");
         GameObject status = World.Make("Status", typeof(Image), typeof(HandleStatus), typeof(HandleHoverTrigger));
+        // No controller state yet: the status icon waits for one.
+        Engine.Run(3);
+        Assert.DoesNotContain(Engine.Errors, e => e.StartsWith("NullReferenceException"));
+        InputManager.ControllerState = new ControllerState { ConnectionState = ConnectionState.Connected, BatteryPercentRemaining = 64 };
         Text popup = World.Make("Popup", typeof(Text), typeof(HandlePopup)).GetComponent<Text>();
         Text low = World.Make("LowBattery", typeof(Text), typeof(HandleLowBattery)).GetComponent<Text>();
         Engine.RunSeconds(1.1f);
@@ -168,6 +171,15 @@ public class StatusTests
             Assert.StartsWith("file://", path);
             Assert.Equal(64, loaded[path].width);
             Assert.Same(loaded[path], SpriteManager.Instance.GetTextureThumbnail(video));
+
+            // A thumbnail answered twice with no local file falls back to the default both times.
+            foreach (string noThumbnail in new[] { "http://video.talririx.example/none.mp4", "/storage/emulated/0/none.mp4" })
+                for (int i = 0; i < 2; i++)
+                {
+                    loaded.Remove("default");
+                    SpriteManager.Instance.OnTextureThumbnailCallBack(noThumbnail, Device.Java(new Newtonsoft.Json.Linq.JObject { ["imageLocalPath"] = "" }));
+                    Assert.True(loaded.ContainsKey("default"));
+                }
         }
         finally
         {

@@ -274,7 +274,7 @@ public class WidgetTests
         gradient.ModifyMesh(vh);
         var verts = new List<UIVertex>();
         vh.GetUIVertexStream(verts);
-        Assert.Equal(new byte[] { 0, 255, 127 }, verts.ConvertAll(v => v.color.a).ToArray());
+        Assert.Equal(new byte[] { 0, 255, 127 }, verts.ConvertAll(v => v.color.r).ToArray());
 
         World.Make("Rotator", typeof(RotateEffect));
         Engine.Run(3);

@@ -53,12 +53,16 @@ namespace Client.Controller{
             Texture2D rawTexture = www.texture;
             if (8 == rawTexture.width && 8 == rawTexture.height)
             {
+                Destroy(rawTexture);
+                www.Dispose();
                 SpriteManager.Instance.AddTexture(imageUrl, null);
                 _currentCoroutineNum--;
                 yield break;
             }
             Texture2D texture = new Texture2D((rawTexture.width), (rawTexture.height), rawTexture.format, true);
+            Destroy(rawTexture);
             www.LoadImageIntoTexture(texture);
+            www.Dispose();
             SpriteManager.Instance.AddTexture(imageUrl, texture);
             _currentCoroutineNum--;
         }

@@ -122,7 +122,7 @@ namespace Client.Controller {
                         }
                     }
                     else {
-                        _onlineUrlToLocalUrl.Add(videoPath, _defaultStr);
+                        _onlineUrlToLocalUrl[videoPath] = _defaultStr;
                         Texture texture = null;
                         if (_textures.TryGetValue(_defaultStr, out texture)){
                             OnTextureLoaded(_defaultStr, texture);
@@ -140,7 +140,7 @@ namespace Client.Controller {
                         }
                     }
                     else {
-                         _videoPathToTexturePath.Add(videoPath, _defaultStr);
+                         _videoPathToTexturePath[videoPath] = _defaultStr;
                          Texture texture = null;
                         if (_textures.TryGetValue(_defaultStr, out texture)){
                             OnTextureLoaded(_defaultStr, texture);

@@ -63,7 +63,7 @@ namespace Client.UI
             }
         }
 
-        private void OnDestory()
+        private void OnDestroy()
         {
             if (null != _slider)
             {
@@ -168,6 +168,7 @@ namespace Client.UI
 				toLoadSliderValue = (offset + distance)/length;
 			}
 
+            toLoadSliderValue = Mathf.Clamp01(toLoadSliderValue);
             this._slider.value = toLoadSliderValue;
 
             int totalDuration = this._GetTotalDuration();

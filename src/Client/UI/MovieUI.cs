@@ -229,7 +229,8 @@ namespace Client.UI
             _buttons.Add(Normal2DBtn);
             _buttons.Add(LeftRight3DBtn);
             _buttons.Add(TopDown3DBtn);
-            _buttons.Add(LeftRight3DBtn);
+            _buttons.Add(BrightnessUpBtn);
+            _buttons.Add(BrightnessDownBtn);
             _buttons.Add(NormalFullViewBtn);
             _buttons.Add(LeftRightFullViewBtn);
             _buttons.Add(TopDownFullViewBtn);

@@ -58,7 +58,7 @@ namespace Client.Util
             if (timing >= startTime && timing <= endTime) {
                 // cur runs from 0 at startTime to 1 at endTime; e.g. start 0, end 0.5 and timing
                 // 0.25 give 0.5, so a fade-out from max 1 to min 0 sets alpha 0.5.
-                float cur = (timing - startTime) / (endTime - startTime);
+                float cur = endTime > startTime ? (timing - startTime) / (endTime - startTime) : 1f;
                 if (fadeType == FadeType.FadeIn) {
                     // Activated on every frame inside the window, so the object is visible from
                     // the first fade-in frame.

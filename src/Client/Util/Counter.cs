@@ -31,7 +31,7 @@ namespace Client.Util
         /* 获取进度百分比 */
         public float GetPercentage()
         {
-            return Mathf.Clamp01(_currentSeconds / _totalSeconds);
+            return _totalSeconds > 0 ? Mathf.Clamp01(_currentSeconds / _totalSeconds) : 1f;
         }
 
         /* 更改总秒数 */

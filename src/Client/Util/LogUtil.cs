@@ -54,6 +54,7 @@ namespace Client.Util
             if (s != null)
             {
                 sb.Append(s);
+                s = sr.ReadLine();
             }
 
             while (s != null)

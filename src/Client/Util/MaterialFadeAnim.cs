@@ -52,7 +52,7 @@ namespace Client.Util
             if (timing >= startTime && timing <= endTime) {
                 // cur is the fraction of the window that has passed: start 1, end 3 and timing 2
                 // give 0.5, so a FadeIn from 0 to 1 sets 0.5.
-                float cur = (timing - startTime) / (endTime - startTime);
+                float cur = endTime > startTime ? (timing - startTime) / (endTime - startTime) : 1f;
                 if (fadeType == FadeType.FadeIn) {
                     _material.SetFloat("_AlphaMask", Mathf.Lerp(minAlpha, maxAlpha, cur));
                 } else {

@@ -37,7 +37,7 @@ namespace Client.ByAndroid.CallBack
 		}
 		public void downloadAppResult(string key, string item, string failureMsg)
 		{
-			LogUtil.LogWithPrefix("downloadAppResult,key=" + key + ",item=" + item + ",failureMsg=" + failureMsg, AppPackageStatusChangeCallback.TAG);
+			LogUtil.LogWithPrefix("downloadAppResult,key=" + key + ",item=" + item + ",failureMsg=" + failureMsg, DownloadCallback.TAG);
 			MessageQueue.Enqueue(new DownloadMessge("downloadAppResult", key, null, failureMsg, item));
 		}
 

@@ -54,7 +54,10 @@ namespace Client.ByAndroid.Data
                 IsAppUpgrade = downloadRequestObject.Call<bool>("isAppUpgrade");
                 FileExtension = downloadRequestObject.Call<string>("getFileExtension");
                 DownloadType = downloadRequestObject.Call<int>("getDownloadType");
-                ExtraData = new DownloadRequestExtraData(downloadRequestObject.Call<AndroidJavaObject>("getExtraData"));
+                using (AndroidJavaObject extraData = downloadRequestObject.Call<AndroidJavaObject>("getExtraData"))
+                {
+                    ExtraData = new DownloadRequestExtraData(extraData);
+                }
             }
             else
             {

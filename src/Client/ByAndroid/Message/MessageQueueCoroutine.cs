@@ -61,7 +61,6 @@ namespace Client.ByAndroid.Message
                 switch (baseMessage.MessageType)
                 {
                     case "localVideo3DMainTabLoadedCompleted":
-                    case "localApp3DMainTabLoadedCompleted":
                     case "remoteVideo3DMainTabLoadedCompleted":
                         VideoMainList3DContent tVideoMainList3DInfo = new VideoMainList3DContent(baseMessage.Data, true);
                         if (tVideoMainList3DInfo != null && tVideoMainList3DInfo.IsValid)
@@ -69,6 +68,7 @@ namespace Client.ByAndroid.Message
                             VideoLauncherMenuModel.Instance.ResetData(tVideoMainList3DInfo);
                         }
                         break;
+                    case "localApp3DMainTabLoadedCompleted":
                     case "remoteApp3DMainTabLoadedCompleted":
                         LogUtil.LogWithPrefix("_HandleMessage remoteApp3DMainTabLoadedCompleted", "AppTrace Sample: ");
                         MainListContentAdapter tMainListContentAdapter = new MainListContentAdapter(baseMessage.Data);

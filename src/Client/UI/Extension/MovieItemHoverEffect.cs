@@ -16,6 +16,7 @@ namespace Client.UI.Extension
 		private float _from = 0;
 		private float _to = 0;
 		private bool _isPointerEnter = false;
+		private float _changeTime = 0;
 
 		private Vector3 _depthDirection;
 
@@ -47,7 +48,7 @@ namespace Client.UI.Extension
 
 		private void Update()
 		{
-			float d = Mathf.Lerp(_from, _to, _speed * Time.time);
+			float d = Mathf.Lerp(_from, _to, _speed * (Time.time - _changeTime));
             this._rectTransform.localPosition = new Vector3(this._rectTransform.localPosition.x,
                 this._rectTransform.localPosition.y, d);
 
@@ -71,10 +72,11 @@ namespace Client.UI.Extension
 		}
         public override void OnPointerEnter(PointerEventData eventData)
         {
-            base.OnPointerDown(eventData);
+            base.OnPointerEnter(eventData);
             _to = _bigFacter;
             _from = 0.0f;
             _isPointerEnter = true;
+            _changeTime = Time.time;
         }
 
         public override void OnPointerExit(PointerEventData eventData)
@@ -83,6 +85,7 @@ namespace Client.UI.Extension
             _to = 0.0f;
             _from = _bigFacter;
             _isPointerEnter = false;
+            _changeTime = Time.time;
         }
 
 		public override void OnPointerClick(PointerEventData eventData)

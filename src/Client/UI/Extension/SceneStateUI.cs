@@ -36,7 +36,7 @@ namespace Client.UI.Extension
             _delayCounter = new Counter(_delaySeconds);
         }
 
-        private void OnDestory()
+        private void OnDestroy()
         {
             Instance = null;
         }

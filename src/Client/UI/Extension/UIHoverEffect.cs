@@ -13,6 +13,7 @@ namespace Client.UI.Extension
 		private float _from = 1.0f;
 		private float _to = 1.0f;
 		private bool _isPointerEnter = false;
+		private float _changeTime = 0;
 
 		private void Awake()
 		{
@@ -35,7 +36,7 @@ namespace Client.UI.Extension
 
 		private void Update()
 		{
-			float d = Mathf.Lerp(_from, _to, _speed * Time.time);
+			float d = Mathf.Lerp(_from, _to, _speed * (Time.time - _changeTime));
             this._rectTransform.localScale = new Vector3(d, d, 1);
 
 			if(_isPointerEnter)
@@ -49,10 +50,11 @@ namespace Client.UI.Extension
 
         public override void OnPointerEnter(PointerEventData eventData)
         {
-            base.OnPointerDown(eventData);
+            base.OnPointerEnter(eventData);
             _to = _bigFacter;
             _from = 1.0f;
             _isPointerEnter = true;
+            _changeTime = Time.time;
         }
 
         public override void OnPointerExit(PointerEventData eventData)
@@ -61,6 +63,7 @@ namespace Client.UI.Extension
             _to = 1.0f;
             _from = _bigFacter;
             _isPointerEnter = false;
+            _changeTime = Time.time;
         }
 	}
 }

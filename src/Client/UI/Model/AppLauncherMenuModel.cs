@@ -21,7 +21,7 @@ namespace Client.UI.Model
         private ContentItem _contentItem = new ContentItem(-1, "本地视频", -1);
 
         /// <summary>
-        /// Fixed slot bounds for menu items; stays null until _ConstructLocaters fills it.
+        /// Fixed slot bounds for menu items; stays null until LoadData runs _ConstructLocaters.
         /// </summary>
         private Bounds[] _boundArray = null;
 
@@ -57,6 +57,7 @@ namespace Client.UI.Model
         public void LoadData()
         {
             _LoadAppMenuItemData();
+            _ConstructLocaters();
         }
 
         /// <summary>
@@ -93,8 +94,8 @@ namespace Client.UI.Model
         }
 
         /// <summary>
-        /// Precondition: _ConstructLocaters must have run first, because _boundArray is read as
-        /// soon as enumeration starts.
+        /// Precondition: LoadData must have run first, because _boundArray is read as soon as
+        /// enumeration starts.
         /// </summary>
         public IEnumerator<Bounds> GetMenuItemBoundsEnumerator()
         {

@@ -12,6 +12,7 @@ namespace Client.UI.Thor
     public class ThorAppItemUI : MonoBehaviour
     {
         private Image _appIcon;
+        private Sprite _sprite;
         private GameObject _hoverObject;
         private LocalInstalledAppInfo _appInfo;
         private Transform _transform;
@@ -68,7 +69,11 @@ namespace Client.UI.Thor
         {
             if (null != texture)
             {
-                _appIcon.sprite = Sprite.Create(texture as Texture2D, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+                if (null != _sprite)
+                {
+                    Destroy(_sprite);
+                }
+                _appIcon.sprite = _sprite = Sprite.Create(texture as Texture2D, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             }else{
                 _appIcon.sprite = StartSceneScript.Instance.DefaultAppIconSprite;
             }

@@ -39,6 +39,8 @@ namespace Client.UI.Thor
 
         private DownloadRequestJson _downloadRequest;
 
+        private Sprite _sprite;
+
         
         private void Awake()
         {
@@ -144,6 +146,10 @@ namespace Client.UI.Thor
                 SetTexture(SpriteManager.Instance.GetTexture(_downloadRequest.ThumbnailUrl));
 
                 gameObject.transform.localPosition = pos;
+                if (this.gameObject.activeInHierarchy)
+                {
+                    this.OnEnable();
+                }
                 this.gameObject.SetActive(true);
             } else
             {
@@ -187,7 +193,11 @@ namespace Client.UI.Thor
                 _loadingEffect.Show(false);
             }
 
-            _image.sprite = Sprite.Create(texture as Texture2D, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+            if (null != _sprite)
+            {
+                Destroy(_sprite);
+            }
+            _image.sprite = _sprite = Sprite.Create(texture as Texture2D, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         }
 
         private void _ClampText()

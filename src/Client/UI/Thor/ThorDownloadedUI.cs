@@ -101,6 +101,7 @@ namespace Client.UI.Thor
             }
 
             this._scrollBar.Refresh(((i - 1) / 4 + 1) * this._intervalY);
+            _backgroundImg.SetActive(i == 0);
         }
 
         private void _OnTextureLoaded(string url, Texture texture)

@@ -17,6 +17,7 @@ namespace Client.UI.Thor
 
         private GameObject _hoverGo;
         private Image _image;
+        private Sprite _sprite;
         private Counter _counter = new Counter(1f);
         //继续下载
         private GameObject _resumeBtnGo;
@@ -107,10 +108,11 @@ namespace Client.UI.Thor
                     }
                     else if (UnityAndroidBridge.IsRemindNotWifiNetwork())
                     {
+                        DownloadRequestJson clicked = _downloadRequest;
                         MessageBoxUI.Instance.ShowOKCancelStyle("当前为非Wifi网络", "是否继续下载", 
                             () =>
                         {
-                            DownloadListModel.Instance.Resume(_downloadRequest);
+                            DownloadListModel.Instance.Resume(clicked);
                         }, null);
                     }
                     else
@@ -142,7 +144,11 @@ namespace Client.UI.Thor
                 return;
             }
 
-            _image.sprite = Sprite.Create(
+            if (null != _sprite)
+            {
+                Destroy(_sprite);
+            }
+            _image.sprite = _sprite = Sprite.Create(
                 texture as Texture2D,
                 new Rect(0, 0, texture.width, texture.height),
                 new Vector2(0.5f, 0.5f),

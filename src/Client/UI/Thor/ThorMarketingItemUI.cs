@@ -58,6 +58,8 @@ namespace Client.UI.Thor
         private Text _cateText = null;
 
         private Image _cateImage = null;
+        private Sprite _sprite = null;
+        private Sprite _cateSprite = null;
 
         public Color DefaultColor;
         public Color CategoryColor;
@@ -168,7 +170,11 @@ namespace Client.UI.Thor
                 return;
             }
 
-            _cateImage.sprite = Sprite.Create(texture as Texture2D, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+            if (null != _cateSprite)
+            {
+                Destroy(_cateSprite);
+            }
+            _cateImage.sprite = _cateSprite = Sprite.Create(texture as Texture2D, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             _cateImage.enabled = true;
         }
 
@@ -188,7 +194,11 @@ namespace Client.UI.Thor
             {
                 if(_cateImage.gameObject.activeSelf && !_transLayer.activeSelf)
                 {
-                    _cateImage.sprite = Sprite.Create(texture as Texture2D, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+                    if (null != _cateSprite)
+                    {
+                        Destroy(_cateSprite);
+                    }
+                    _cateImage.sprite = _cateSprite = Sprite.Create(texture as Texture2D, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                     _cateImage.enabled = true;
 
                     _image.sprite = null;
@@ -196,7 +206,11 @@ namespace Client.UI.Thor
                 }
                 else
                 {
-                    _image.sprite = Sprite.Create(texture as Texture2D, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+                    if (null != _sprite)
+                    {
+                        Destroy(_sprite);
+                    }
+                    _image.sprite = _sprite = Sprite.Create(texture as Texture2D, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                     _image.color = HasBgColor;
                 }
 
@@ -268,6 +282,7 @@ namespace Client.UI.Thor
                         _cateText.gameObject.SetActive(false);
                         _cateImage.gameObject.SetActive(true);
                         _cateImage.enabled = false;
+                        _cateImage.color = Color.white;
 
                         _iconCenter.gameObject.SetActive(false);
                         deactiveChild(_hoverGo);
@@ -395,6 +410,9 @@ namespace Client.UI.Thor
                 {
                     _transLayer.SetActive(false);
 
+                    _cateText.gameObject.SetActive(false);
+                    _cateImage.gameObject.SetActive(false);
+                    _title.gameObject.SetActive(true);
                     _playBtnGo.SetActive(true);
 
                     _duration.gameObject.SetActive(true);

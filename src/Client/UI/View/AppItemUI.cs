@@ -9,6 +9,7 @@ namespace Client.UI.View
     public class AppItemUI : MonoBehaviour
     {
         private Image _appImage;
+        private Sprite _sprite;
         private RectTransform _rectTransform;
         private Text _text;
         private GameObject _gameobject;
@@ -58,7 +59,11 @@ namespace Client.UI.View
         {
             if (null != texture)
             {
-                _appImage.sprite = Sprite.Create(texture as Texture2D, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100);
+                if (null != _sprite)
+                {
+                    Destroy(_sprite);
+                }
+                _appImage.sprite = _sprite = Sprite.Create(texture as Texture2D, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100);
             }
             else
             {

@@ -96,6 +96,7 @@ namespace Client.UI.View
                 while (boundsEnumerator.MoveNext())
                 {
                     Bounds bb = boundsEnumerator.Current;
+                    bb.center += new Vector3(_offsetX, _offsetY);
                     yield return bb;
                 }
             }

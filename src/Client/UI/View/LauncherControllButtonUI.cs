@@ -30,7 +30,7 @@ namespace Client.UI.View
         {
             _OnShow();
         }
-        private void Destory()
+        private void OnDestroy()
         {
             _RemoveListeners();
             Instance = null;

@@ -13,6 +13,7 @@ namespace Client.UI.View
         private int WIDTH_PER_CHARACTER = 30;
         private Renderer _quadRenderer;
         private Image _quadImage;
+        private Sprite _sprite;
         private Text _text;
         private Text _durationText;
         private Video _video;
@@ -135,7 +136,11 @@ namespace Client.UI.View
                 {
                     _loadingEffect.Show(false);
                 }
-                _quadImage.sprite = Sprite.Create(texture as Texture2D,
+                if (null != _sprite)
+                {
+                    Destroy(_sprite);
+                }
+                _quadImage.sprite = _sprite = Sprite.Create(texture as Texture2D,
                     new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100.0f, 0, SpriteMeshType.FullRect);
             }
         }

@@ -154,7 +154,7 @@ namespace Client.UI.View
                 GameObject itemGO = trans.Find(pageItemPrefix + imageItemID.ToString()).gameObject;
                 _hoverEffects[imageItemID] = itemGO.AddComponent<HoverEffect>();
                 _imageItemUIList[imageItemID] = itemGO.GetComponent<LauncherImageItemUI>();
-                _quadMaterials[imageItemID] = itemGO.transform.Find("Quad").GetComponent<Material>();
+                _quadMaterials[imageItemID] = itemGO.transform.Find("Quad").GetComponent<Renderer>().material;
                 itemGO.AddComponent<LauncherImageItemClickEffect>();
             }
 
