@@ -9,10 +9,6 @@ public class AppDetailUIExpand : MonoBehaviour
     public Text ContentText;
     public Scrollbar Scroll;
 
-    public AppDetailUIExpand()
-    {
-    }
-
     private void Awake()
     {
         Instance = this;

@@ -3,10 +3,6 @@ using TalriRix.Util;
 
 public class AppInstance : MonoBehaviour
 {
-    public AppInstance()
-    {
-    }
-
     private void Awake()
     {
         DontDestroyOnLoad(gameObject);

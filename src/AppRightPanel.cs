@@ -7,9 +7,6 @@ public class AppRightPanel : MonoBehaviour
 {
     private Text _overviewText;
 
-    public AppRightPanel()
-    {
-    }
     public void Reinit()
     {
         _overviewText.text = AppDetailUI.Instance.GetAppDescString();

@@ -2,13 +2,6 @@ using UnityEngine;
 
 public class BallController : MonoBehaviour 
 {
-   
-
-	public BallController() 
-	{
-	}
-	
-	
     void Start()
     {
     }

@@ -8,10 +8,6 @@ public class Gradient : BaseMeshEffect
     [SerializeField] private Color32       topColor      = Color.white;
     [SerializeField] private Color32       bottomColor   = Color.black;
 
-    public Gradient() 
-    { 
-    } 
-     
     public void ModifyVertices(List<UIVertex>vertexList) 
     { 
          int count = vertexList.Count; 

@@ -3,10 +3,6 @@ using UnityEngine.UI;
 
 public class MaterialInstance : MonoBehaviour 
 {	
-	public MaterialInstance()
-	{
-	}
-	
 	void Start () 
 	{
 		GetComponent<Graphic>().material = new Material(Shader.Find("CustomUI/Default"));
