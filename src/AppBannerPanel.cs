@@ -110,10 +110,10 @@ public class AppBannerPanel : MonoBehaviour
 
     private int _GetAcitiveChildCount()
     {
-        int count = base.transform.childCount;
-        for (int i = 0; i < base.transform.childCount; ++i)
+        int count = transform.childCount;
+        for (int i = 0; i < transform.childCount; ++i)
         {
-            Transform t = base.transform.GetChild(i);
+            Transform t = transform.GetChild(i);
             if (!t.gameObject.activeSelf)
             {
                 --count;
@@ -125,9 +125,9 @@ public class AppBannerPanel : MonoBehaviour
     private Transform _GetActiveChild(int pos)
     {
         int count = 0;
-        for (int i = 0; i < base.transform.childCount; ++i)
+        for (int i = 0; i < transform.childCount; ++i)
         {
-            Transform t = base.transform.GetChild(i);
+            Transform t = transform.GetChild(i);
             if (t.gameObject.activeSelf)
             {
                 ++count;
@@ -142,12 +142,12 @@ public class AppBannerPanel : MonoBehaviour
         return null;
     }
 
-    private void _SetTexture(Texture tt, Image image)
+    private void _SetTexture(Texture texture, Image image)
     {
-        if (null != tt)
+        if (null != texture)
         {
-            Texture2D ttt = tt as Texture2D;
-            image.sprite = Sprite.Create(ttt, new Rect(0, 0, ttt.width, ttt.height), new Vector2(0.5f, 0.5f));
+            Texture2D texture2D = texture as Texture2D;
+            image.sprite = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f));
         }
     }
 
@@ -281,7 +281,6 @@ public class AppBannerPanel : MonoBehaviour
         _bannerUrls = screenshots;
 
         // Process slots
-        var Content = base.transform;
         _slotTransforms.Clear();
         if (null == screenshots || screenshots.Count <= 0)
         {
@@ -304,9 +303,9 @@ public class AppBannerPanel : MonoBehaviour
             _baselineSlotPositions = _slotPositions3;
         }
 
-        for (int i = 0; i < Content.childCount; ++i)
+        for (int i = 0; i < transform.childCount; ++i)
         {
-            GameObject slot = Content.GetChild(i).gameObject;
+            GameObject slot = transform.GetChild(i).gameObject;
             if (i < _baselineSlotPositions.Count)
             {
                 slot.transform.localPosition = _baselineSlotPositions[i];

@@ -55,7 +55,7 @@ public class AppCenterPanel : MonoBehaviour
 
     private void _Init()
     {
-        Transform parent = base.transform;
+        Transform parent = transform;
         _backBtn = parent.Find("BackBtn").GetComponent<Button>();
         _title = parent.Find("Title").GetComponent<Text>();
         _scoreSlider = parent.Find("AppOverviewPanel/Score").GetComponent<ScoreSlider>();

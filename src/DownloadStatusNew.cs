@@ -13,9 +13,9 @@ public class DownloadStatusNew : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        imgProgress = base.GetComponent<Image>();
+        imgProgress = GetComponent<Image>();
         imgProgressInner = transform.Find("Image").GetComponent<Image>();
-        btnDownload = base.GetComponent<Button>();
+        btnDownload = GetComponent<Button>();
     }
 
     // Update is called once per frame
