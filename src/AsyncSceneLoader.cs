@@ -119,8 +119,8 @@ public class AsyncSceneLoader : MonoBehaviour
         if (_relativeRotation != Quaternion.identity && _currentCameraRoot != null && !SDKAdapter.Instance.IsCameraLocked())
         {
 
-            MiTransform transform = VrManager.Instance.Hmd.GetEyeTransform(Eyes.Left);
-            _currentCameraRoot.transform.localRotation = _relativeRotation * transform.Rotation;
+            MiTransform eyeTransform = VrManager.Instance.Hmd.GetEyeTransform(Eyes.Left);
+            _currentCameraRoot.transform.localRotation = _relativeRotation * eyeTransform.Rotation;
 
         }
     }

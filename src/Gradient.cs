@@ -31,9 +31,9 @@ public class Gradient : BaseMeshEffect
              float height = topY - bottomY; 
              for (int index = 0; index < count; index++) 
              { 
-                 UIVertex neighborVertex = vertexList[index];    
-                 neighborVertex.color = Color32.Lerp(bottomColor, topColor, (neighborVertex.position.y - bottomY) / height);
-                 vertexList[index] = neighborVertex;
+                 UIVertex vertex = vertexList[index];    
+                 vertex.color = Color32.Lerp(bottomColor, topColor, (vertex.position.y - bottomY) / height);
+                 vertexList[index] = vertex;
              } 
          } 
      } 
@@ -45,10 +45,10 @@ public class Gradient : BaseMeshEffect
              return;
          } 
  
-         List<UIVertex> neighborVertexList = new List<UIVertex>();
-         vh.GetUIVertexStream(neighborVertexList); 
-          ModifyVertices(neighborVertexList); 
+         List<UIVertex> vertexList = new List<UIVertex>();
+         vh.GetUIVertexStream(vertexList); 
+          ModifyVertices(vertexList); 
           vh.Clear(); 
-          vh.AddUIVertexTriangleStream(neighborVertexList); 
+          vh.AddUIVertexTriangleStream(vertexList); 
      } 
 } 

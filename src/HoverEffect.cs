@@ -10,7 +10,6 @@ public class HoverEffect : EventTrigger
     Transform _t;
 
     Vector3 _startPos = Vector3.zero;
-    float _hoverDistance = 50;
     float _fadeTime = 0.3f;
     private Image _borderImage;
     private Counter _borderFadeCounter;
@@ -81,9 +80,6 @@ public class HoverEffect : EventTrigger
 
     private void _HoverIn()
     {
-        Vector3 localPos = new Vector3(0, 0, -_hoverDistance);
-        Vector3 wordPos = _t.TransformPoint(localPos);
-
         if (null != _borderImage)
         {
             _borderImage.gameObject.SetActive(true);

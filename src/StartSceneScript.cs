@@ -27,17 +27,17 @@ public class StartSceneScript : MonoBehaviour
         NativePluginEvents.EnableSplitLine ( 1 );
         
         SpriteManager.Instance.AddTexture("default", this.defaultTexture);
-        int _uppstatus = OTAUpdateUtil.getOTAStatus();
+        int otaStatus = OTAUpdateUtil.getOTAStatus();
 
-        if (_uppstatus >= 101)
+        if (otaStatus >= 101)
         {
             GoToLauncherLogic();
         }
-        else if( _uppstatus < 0 )
+        else if( otaStatus < 0 )
         {
             ApplicationModel.LoadDormeViaScene();
         }
-        else if( _uppstatus >= 0 && _uppstatus <= 100 )
+        else if( otaStatus >= 0 && otaStatus <= 100 )
         {
             ApplicationModel.LoadOTAUpdateScene();
         }

@@ -45,9 +45,9 @@ public class SurfaceLocater : MonoBehaviour
             Quaternion rotation;
             if (_CalculateUILocater(boundsEnumerator.Current, out pointCoordBounds, out rotation))
             {
-                Transform transform = gameObjectEnumerator.Current.transform;
-                transform.position = pointCoordBounds.center;
-                transform.rotation = rotation;
+                Transform itemTransform = gameObjectEnumerator.Current.transform;
+                itemTransform.position = pointCoordBounds.center;
+                itemTransform.rotation = rotation;
             }
         }
     }
@@ -70,10 +70,10 @@ public class SurfaceLocater : MonoBehaviour
         _arcLength = 2f * _r * _hAngle;
     }
 
-    private bool _CalculateUILocater(Bounds angleCoordBounds, out Bounds pointCoordBounds, out Quaternion oritetion)
+    private bool _CalculateUILocater(Bounds angleCoordBounds, out Bounds pointCoordBounds, out Quaternion orientation)
     {
         pointCoordBounds = new Bounds();
-        oritetion = Quaternion.identity;
+        orientation = Quaternion.identity;
 
         // 按照弧线上的百分比重新得到一个角度坐标
         float xPercent = angleCoordBounds.center.x;
@@ -88,7 +88,7 @@ public class SurfaceLocater : MonoBehaviour
         {
             pointCoordBounds.center = new Vector3(hit.point.x, yPercent * 2 * _halfHeight, hit.point.z);
             Vector3 surfaceNormal = -hit.normal; // normal is the same as target position when rendering in inner surface
-            oritetion = Quaternion.LookRotation(surfaceNormal);
+            orientation = Quaternion.LookRotation(surfaceNormal);
             return true;
         }
 

@@ -16,14 +16,14 @@ public class TimeStatus : MonoBehaviour {
     }
 
     void Start() {
-        DateTime currentTimeTime = System.DateTime.Now;
-        txtTime.text = string.Format("{0:HH:mm}", currentTimeTime);
+        DateTime currentTime = System.DateTime.Now;
+        txtTime.text = string.Format("{0:HH:mm}", currentTime);
     }
 
     void Update() {
         if (updateCounter.Increase(Time.deltaTime)) {
-            DateTime currentTimeTime = System.DateTime.Now;
-            txtTime.text = string.Format("{0:HH:mm}", currentTimeTime);
+            DateTime currentTime = System.DateTime.Now;
+            txtTime.text = string.Format("{0:HH:mm}", currentTime);
             updateCounter.Reset();
         }
     }

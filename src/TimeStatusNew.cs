@@ -37,8 +37,8 @@ public class TimeStatusNew : MonoBehaviour {
     }
 
     private void _UpdateTimeByString() {
-        DateTime currentTimeTime = System.DateTime.Now;
-        String sTime = string.Format("{0:HHmm}", currentTimeTime);
+        DateTime currentTime = System.DateTime.Now;
+        String sTime = string.Format("{0:HHmm}", currentTime);
         if (!_CurrTime.Equals(sTime)) {
             _CurrTime = sTime;
             for (int i = 0; i < _CurrTime.Length; ++i) {

@@ -26,10 +26,10 @@ namespace TalriRix.Data
     public class Layout
     {
         [JsonProperty("x")]
-        public long FluffyX { get; set; }
+        public long X { get; set; }
 
         [JsonProperty("y")]
-        public long FluffyY { get; set; }
+        public long Y { get; set; }
 
         [JsonProperty("h")]
         public long H { get; set; }
