@@ -22,11 +22,6 @@ namespace Client.ByAndroid.Bridge
         public const int SOURCE_TYPE_APP = 1;
         public const int SOURCE_TYPE_DESKTOP = 2;
 
-        public UnityAndroidBridge()
-        {
-
-        }
-
         public static void getAppPackageStatus(String packageName, int versionCode, bool needPay)
         {
             AndroidJavaObject javaObject;
@@ -38,8 +33,7 @@ namespace Client.ByAndroid.Bridge
         public static bool IsSilentInstallServiceAlived()
         {
             bool bResult = true;
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.UtilsBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.UtilsBridge");
             bResult = javaObject.CallStatic<bool>("isSilentInstallServiceAlived");
             LogUtil.LogWithPrefix("UnityAndroidBridge isSilentInstallServiceAlived: " + bResult, "Microlog Kestrel: ");
             return bResult;
@@ -56,32 +50,28 @@ namespace Client.ByAndroid.Bridge
 
         public static void GetLocalVideo3DMainTab()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
             javaObject.CallStatic("getLocalVideo3DMainTab", GetLocalVideo3DMainTab_MSG);
             LogUtil.LogWithPrefix("GetLocalVideo3DMainTab", "Microlog Kestrel: ");
         }
 
         public static void GetLocalApp3DMainTab()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
             javaObject.CallStatic("getLocalApp3DMainTab", GetLocalApp3DMainTab_MSG);
             LogUtil.LogWithPrefix("GetLocalApp3DMainTab", "Microlog Kestrel: ");
         }
 
         public static void GetRemoteVideo3DMainTab()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
             javaObject.CallStatic("getRemoteVideo3DMainTab", GetLocalVideo3DMainTab_MSG);
             LogUtil.LogWithPrefix("GetRemoteVideo3DMainTab", "Microlog Kestrel: ");
         }
 
         public static void GetRemoteApp3DMainTab()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
             javaObject.CallStatic("getRemoteApp3DMainTab", GetLocalApp3DMainTab_MSG);
             LogUtil.LogWithPrefix("GetRemoteApp3DMainTab", "Microlog Kestrel: ");
         }
@@ -100,8 +90,7 @@ namespace Client.ByAndroid.Bridge
                 new Video3DModuleHandler(new ContentItem(id, contentType), IsFromVideoCenter)
                 );
 
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
             javaObject.CallStatic("getLocalVideo3DModule", key, id, contentType);
             LogUtil.LogWithPrefix("GetLocalVideo3DModule", "Microlog Kestrel: ");
         }
@@ -112,8 +101,7 @@ namespace Client.ByAndroid.Bridge
                 new Video3DModuleHandler(new ContentItem(id, contentType), IsFromVideoCenter)
                 );
 
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
             javaObject.CallStatic("getRemoteVideo3DModule", key, id, contentType);
             LogUtil.LogWithPrefix("GetRemoteVideo3DModule", "Microlog Kestrel: ");
         }
@@ -129,8 +117,7 @@ namespace Client.ByAndroid.Bridge
                 new Video3DMoreDataHandler(new ContentItem(id, contentType))
                 );
 
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
             LogUtil.LogWithPrefix(string.Format("key:{0}, id:{1}, contentType:{2}, pageCount:{3}, sortType:{4}, sortContent:{5}",
                 key, id.ToString(), contentType.ToString(), pageCount.ToString(), sortType.ToString(), sortContent.ToString()), "Microlog Kestrel: ");
             javaObject.CallStatic("getRemoteVideo3DMoreList", key, id, contentType, pageCount, sortType, sortContent);
@@ -144,8 +131,7 @@ namespace Client.ByAndroid.Bridge
                     new Video3DModuleHandler(new ContentItem(id, contentType), false)
                     );
 
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
             javaObject.CallStatic("getLocalApp3DModule", key, id, contentType);
             LogUtil.LogWithPrefix("GetLocalApp3DModule", "Microlog Kestrel: ");
         }
@@ -156,8 +142,7 @@ namespace Client.ByAndroid.Bridge
                    new Video3DModuleHandler(new ContentItem(id, contentType), false)
                    );
 
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
             javaObject.CallStatic("getRemoteApp3DModule", key, id, contentType);
             LogUtil.LogWithPrefix("GetRemoteApp3DModule", "Microlog Kestrel: ");
         }
@@ -173,8 +158,7 @@ namespace Client.ByAndroid.Bridge
                 new Video3DMoreDataHandler(new ContentItem(id, contentType))
                 );
 
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
             LogUtil.LogWithPrefix(string.Format("key:{0}, id:{1}, contentType:{2}, pageCount:{3}, sortType:{4}, sortContent:{5}",
                 key, id.ToString(), contentType.ToString(), pageCount.ToString(), sortType.ToString(), sortContent.ToString()), "Microlog Kestrel: ");
             javaObject.CallStatic("getRemoteApp3DMoreList", key, id, contentType, pageCount, sortType, sortContent);
@@ -191,8 +175,7 @@ namespace Client.ByAndroid.Bridge
                 new Video3DModuleHandler(new ContentItem(id, contentType), IsFromVideoCenter)
                 );
 
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
             javaObject.CallStatic("getRemoteAllCategories", key, IsFromVideoCenter ? SOURCE_TYPE_VIDEO : SOURCE_TYPE_APP);
             LogUtil.LogWithPrefix("GetRemoteAllCategories", "Microlog Kestrel: ");
         }
@@ -207,8 +190,7 @@ namespace Client.ByAndroid.Bridge
                 new Video3DModuleHandler(new ContentItem(id, contentType), true)
                 );
 
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
             javaObject.CallStatic("getRemoteAllZones", key, SOURCE_TYPE_VIDEO, pageNum);
             LogUtil.LogWithPrefix("GetRemoteAllZones", "Microlog Kestrel: ");
         }
@@ -223,8 +205,7 @@ namespace Client.ByAndroid.Bridge
                 new Zone3DMoreDataHandler(new ContentItem(id, contentType))
                 );
 
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ContentBridge");
             javaObject.CallStatic("getRemoteMoreZones", key, SOURCE_TYPE_VIDEO, pageNum);
             LogUtil.LogWithPrefix("GetRemoteMoreZones", "Microlog Kestrel: ");
         }
@@ -233,8 +214,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static void GetVideoDownloadList()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.DownloadListBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.DownloadListBridge");
             javaObject.CallStatic("getVideoDownloadList", "GetVideoDownloadList");
             LogUtil.LogWithPrefix("GetVideoDownloadList", "Microlog Kestrel: ");
         }
@@ -244,8 +224,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static void GetAppDownloadList()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.DownloadListBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.DownloadListBridge");
             javaObject.CallStatic("getAppDownloadList", "GetAppDownloadList");
             LogUtil.LogWithPrefix("GetAppDownloadList", "Microlog Kestrel: ");
         }
@@ -259,10 +238,9 @@ namespace Client.ByAndroid.Bridge
             {
                 return;
             }
-            String jsonStr = Newtonsoft.Json.JsonConvert.SerializeObject((object)downloadList);
+            String jsonStr = Newtonsoft.Json.JsonConvert.SerializeObject(downloadList);
             LogUtil.LogWithPrefix("QueryDownloadDetailInfo,jsonStr=" + jsonStr, "test-appcall");
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.DownloadListBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.DownloadListBridge");
             javaObject.CallStatic("queryDownloadDetailInfo", "QueryDownloadDetailInfo",
             jsonStr);
         }
@@ -279,8 +257,7 @@ namespace Client.ByAndroid.Bridge
             }
 
             LogUtil.LogWithPrefix("DownloadVideo,ID=:" + item.ID, "test-down");
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.DownloadListBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.DownloadListBridge");
             javaObject.CallStatic("downloadVideo", "DownloadVideo",
             item.ID, item.Name, item.FileSize, item.Extension, item.ThumbnailUrl,
             item.Duration, item.ThreeDType, item.ViewType);
@@ -295,8 +272,7 @@ namespace Client.ByAndroid.Bridge
         {
             AndroidJavaObject list = new AndroidJavaObject("java.util.ArrayList");
             list.Call<bool>("add", new AndroidJavaObject("java.lang.Long", downloadRequestID));
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.DownloadListBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.DownloadListBridge");
             javaObject.CallStatic("resume", list);
             LogUtil.LogWithPrefix("Resume: " + downloadRequestID.ToString(), "Microlog Kestrel: ");
         }
@@ -309,8 +285,7 @@ namespace Client.ByAndroid.Bridge
         {
             AndroidJavaObject list = new AndroidJavaObject("java.util.ArrayList");
             list.Call<bool>("add", new AndroidJavaObject("java.lang.Long", downloadRequestID));
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.DownloadListBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.DownloadListBridge");
             javaObject.CallStatic("pause", list);
             LogUtil.LogWithPrefix("Pause: " + downloadRequestID.ToString(), "Microlog Kestrel: ");
         }
@@ -323,8 +298,7 @@ namespace Client.ByAndroid.Bridge
             LogUtil.LogWithPrefix("DownloadApp Enter~", "test-appcall");
             if (appDetailInfo != null)
             {
-                AndroidJavaObject javaObject;
-                javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.DownloadListBridge");
+                AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.DownloadListBridge");
                 javaObject.CallStatic("downloadAppForThor", "DownloadApp",
                 appDetailInfo.ID, appDetailInfo.PackageName, appDetailInfo.Name,
                 appDetailInfo.VersionCode, appDetailInfo.IconUrl, appDetailInfo.ThumbnailUrl,
@@ -339,8 +313,7 @@ namespace Client.ByAndroid.Bridge
 
         public static void LoadScaledImageByUrl(String path, int reqWidth, int reqHeight)
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ImageBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ImageBridge");
             javaObject.CallStatic("loadScaledImageByUrl", path, reqWidth, reqHeight);
             LogUtil.LogWithPrefix("LoadScaledImageByUrl:" + path, "test-url");
         }
@@ -350,8 +323,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static void LoadVideoThumbnail(String path)
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ImageBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ImageBridge");
             javaObject.CallStatic("loadVideoThumbnail", path);
             LogUtil.LogWithPrefix("LoadVideoThumbnail:" + path, "Microlog Kestrel: ");
         }
@@ -394,15 +366,12 @@ namespace Client.ByAndroid.Bridge
          */
         public static bool IsRemindNotWifiNetwork()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.PreferenceBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.PreferenceBridge");
 
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
-            bool bresult = javaObject.CallStatic<bool>("isRemindNotWifiNetwork", currentActivity);
-
-            return bresult;
+            return javaObject.CallStatic<bool>("isRemindNotWifiNetwork", currentActivity);
         }
 
         /*
@@ -410,15 +379,12 @@ namespace Client.ByAndroid.Bridge
          */
         public static bool IsShowVideoRateDialog()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.PreferenceBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.PreferenceBridge");
 
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
-            bool bresult = javaObject.CallStatic<bool>("isShowVideoRateDialog", currentActivity);
-
-            return bresult;
+            return javaObject.CallStatic<bool>("isShowVideoRateDialog", currentActivity);
         }
 
         /*
@@ -427,8 +393,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static bool GetShowLauncherFps()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.PreferenceBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.PreferenceBridge");
             return javaObject.CallStatic<bool>("getShowLauncherFps");
         }
 
@@ -437,8 +402,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static void SetControllerSoftwareVersion(String version)
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.PreferenceBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.PreferenceBridge");
             javaObject.CallStatic("setControllerSoftwareVersion", version);
             LogUtil.LogWithPrefix("SetControllerSoftwareVersion,version=" + version, "Microlog Kestrel: ");
         }
@@ -448,8 +412,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static void SetControllerHardwareVersion(String version)
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.PreferenceBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.PreferenceBridge");
             javaObject.CallStatic("setControllerHardwareVersion", version);
             LogUtil.LogWithPrefix("SetControllerHardwareVersion,version=" + version, "Microlog Kestrel: ");
         }
@@ -462,8 +425,7 @@ namespace Client.ByAndroid.Bridge
         */
         public static void RecordCount(String category, String key)
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.StatisticBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.StatisticBridge");
             javaObject.CallStatic("recordCount", category, key);
         }
 
@@ -476,8 +438,7 @@ namespace Client.ByAndroid.Bridge
        */
         public static void RecordCalculate(String category, String key, long value)
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.StatisticBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.StatisticBridge");
             javaObject.CallStatic("recordCalculate", category, key, value);
         }
 
@@ -486,8 +447,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static int GetCurrentBrightness()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
             LogUtil.LogWithPrefix("GetCurrentBrightness", "Microlog Kestrel: ");
             return javaObject.CallStatic<int>("getCurrentBrightness");
         }
@@ -502,8 +462,7 @@ namespace Client.ByAndroid.Bridge
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
 
             LogUtil.LogWithPrefix("Before Call setScreenBrightness", "Microlog Kestrel: ");
             javaObject.CallStatic("setScreenBrightness", currentActivity, brightness, "SetScreenBrightness");
@@ -517,8 +476,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static void AdjustIncreaseMusicVolume(bool playSound)
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
             if (playSound)
             {
                 javaObject.CallStatic("adjustIncreaseMusicVolumeWithPlaySound");
@@ -533,8 +491,7 @@ namespace Client.ByAndroid.Bridge
 
         public static void AdjustDecreaseMusicVolume(bool playSound)
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
             if (playSound)
             {
                 javaObject.CallStatic("adjustDecreaseMusicVolumeWithPlaySound");
@@ -552,8 +509,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static int GetCurrentMusicVolume()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
             LogUtil.LogWithPrefix("GetCurrentMusicVolume", "Microlog Kestrel: ");
             return javaObject.CallStatic<int>("getCurrentMusicVolume");
         }
@@ -563,8 +519,7 @@ namespace Client.ByAndroid.Bridge
       */
         public static int GetMaxMusicVolume()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
             LogUtil.LogWithPrefix("GetMaxMusicVolume", "Microlog Kestrel: ");
             return javaObject.CallStatic<int>("getMaxMusicVolume");
         }
@@ -578,8 +533,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static bool IsWifiNetwork()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
             return javaObject.CallStatic<bool>("isWifiNetwork");
         }
 
@@ -589,8 +543,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static bool HasNetwork()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
             return javaObject.CallStatic<bool>("hasNetwork");
         }
 
@@ -599,8 +552,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static int getCurrentAvaliableBattery()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
             return javaObject.CallStatic<int>("getCurrentAvaliableBattery");
         }
 
@@ -609,14 +561,12 @@ namespace Client.ByAndroid.Bridge
          */
         public static int getWIFIRssiGrade()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
             return javaObject.CallStatic<int>("getWIFIRssiGrade");
         }
         public static int getControllerState()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
             return javaObject.CallStatic<int>("getControllerState");
         }
         /*
@@ -624,8 +574,7 @@ namespace Client.ByAndroid.Bridge
         */
         public static int getControllerBatteryLevel()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
             return javaObject.CallStatic<int>("getControllerBatteryLevel");
         }
 
@@ -634,8 +583,7 @@ namespace Client.ByAndroid.Bridge
         */
         public static string getControllerSoftwareVersion()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
             return javaObject.CallStatic<string>("getControllerSoftwareVersion");
         }
 
@@ -644,8 +592,7 @@ namespace Client.ByAndroid.Bridge
         */
         public static string getControllerHardwareVersion()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.SystemEnvBridge");
             return javaObject.CallStatic<string>("getControllerHardwareVersion");
         }
 
@@ -654,8 +601,7 @@ namespace Client.ByAndroid.Bridge
           */
         public static void GetDesktopLocalMainTab()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ThorLauncherContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ThorLauncherContentBridge");
             javaObject.CallStatic("getLauncherLocalMainTab", "GetDesktopLocalMainTab", SOURCE_TYPE_DESKTOP);
             LogUtil.LogWithPrefix("GetDesktopLocalMainTab", "Microlog Kestrel: ");
         }
@@ -665,8 +611,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static void GetDesktopRemoteMainTab()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ThorLauncherContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ThorLauncherContentBridge");
             javaObject.CallStatic("getLauncherRemoteMainTab", "GetDesktopRemoteMainTab", SOURCE_TYPE_DESKTOP);
             LogUtil.LogWithPrefix("GetDesktopRemoteMainTab", "Microlog Kestrel: ");
         }
@@ -678,15 +623,13 @@ namespace Client.ByAndroid.Bridge
 
         public static void GetLocalInstalledAppInfo()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ThorLauncherContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ThorLauncherContentBridge");
             javaObject.CallStatic("getLocalInstalledAppInfo", "GetLocalInstalledAppInfo");
             LogUtil.LogWithPrefix("GetLocalInstalledAppInfo", "Microlog Kestrel: ");
         }
         public static void getLocalAppSummaryInfoList()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ThorLauncherContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ThorLauncherContentBridge");
             javaObject.CallStatic("getLocalAppSummaryInfoList", "GetAppList");
             LogUtil.LogWithPrefix("getLocalAppSummaryInfoList", "Microlog Kestrel: ");
         }
@@ -696,8 +639,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static String getSummryInfoByPackageName(string packageName)
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ThorLauncherContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ThorLauncherContentBridge");
             string result = javaObject.CallStatic<string>("getSummryInfoByPackageName", packageName);
             LogUtil.LogWithPrefix("test-icon getSummryInfoByPackageName,result=" + result, "Microlog Kestrel: ");
             return result;
@@ -710,8 +652,7 @@ namespace Client.ByAndroid.Bridge
         {
             LogUtil.LogWithPrefix("Before GetAppDetailInfo appID: " + appID.ToString(), "Microlog Kestrel: ");
 
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ThorLauncherContentBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.ThorLauncherContentBridge");
             javaObject.CallStatic("getAppDetailInfo", "GetAppDetailInfo", appID);
 
             LogUtil.LogWithPrefix("After GetAppDetailInfo appID: " + appID.ToString(), "Microlog Kestrel: ");
@@ -722,8 +663,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static void StartApp(String packageName)
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.UtilsBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.UtilsBridge");
             javaObject.CallStatic("startApp", packageName);
             LogUtil.LogWithPrefix("StartApp: " + packageName, "Microlog Kestrel: ");
         }
@@ -734,8 +674,7 @@ namespace Client.ByAndroid.Bridge
         public static Boolean isAppInstalled(String packageName)
         {
             LogUtil.LogWithPrefix("Call isAppInstalled" + packageName, "Microlog Kestrel: ");
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.UtilsBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.UtilsBridge");
             return javaObject.CallStatic<bool>("isAppInstalled", packageName);
         }
 
@@ -755,8 +694,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static bool IsLogin()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.UtilsBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.UtilsBridge");
             return javaObject.CallStatic<bool>("isLogin");
         }
 
@@ -768,8 +706,7 @@ namespace Client.ByAndroid.Bridge
         {
             LogUtil.LogWithPrefix("Start2DLauncher Enter!!!", "Microlog Kestrel: ");
 
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.UtilsBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.UtilsBridge");
             javaObject.CallStatic("start2DLauncher", delayMiliSeconds);
 
             LogUtil.LogWithPrefix("Start2DLauncher Leave!!!", "Microlog Kestrel: ");
@@ -778,8 +715,7 @@ namespace Client.ByAndroid.Bridge
         //获取系统OTA的状态
         public static int getOTAStatus()
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.UtilsBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.UtilsBridge");
 
             return javaObject.CallStatic<int>("getOTAStatus");
         }
@@ -792,8 +728,7 @@ namespace Client.ByAndroid.Bridge
         {
             if (item != null)
             {
-                AndroidJavaObject javaObject;
-                javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.VideoBridge");
+                AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.VideoBridge");
                 return javaObject.CallStatic<bool>("checkVideoIsExisted", item.ID, item.Extension);
             }
             else
@@ -806,8 +741,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static string GetVideoLocalPath(long videoId, string extension)
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.VideoBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.VideoBridge");
             LogUtil.LogWithPrefix("GetVideoLocalPath videoId:" + videoId.ToString(), "Microlog Kestrel: ");
             return javaObject.CallStatic<string>("getVideoLocalPath", videoId, extension);
         }
@@ -818,8 +752,7 @@ namespace Client.ByAndroid.Bridge
          */
         public static void GetVideoStreamUrl(long videoId)
         {
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.VideoBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.VideoBridge");
             javaObject.CallStatic("getVideoStreamUrl", "", videoId);
             LogUtil.LogWithPrefix("getVideoStreamUrl", "Microlog Kestrel: ");
         }
@@ -831,8 +764,7 @@ namespace Client.ByAndroid.Bridge
         public static void StartLoadLocalVideo()
         {
             ApplicationModel.isLoadingLocalVideoData = true;
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.VideoBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.VideoBridge");
             javaObject.CallStatic("startLoadLocalVideo");
             LogUtil.LogWithPrefix("StartLoadLocalVideo", "Microlog Kestrel: ");
         }
@@ -850,8 +782,7 @@ namespace Client.ByAndroid.Bridge
             }
 
             ApplicationModel.isLoadingLocalVideoData = true;
-            AndroidJavaObject javaObject;
-            javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.VideoBridge");
+            AndroidJavaObject javaObject = new AndroidJavaObject("com.mi.lanvarel.vr.bridgeforunity.bridge.VideoBridge");
             javaObject.CallStatic("startScanLocalVideo");
             LogUtil.LogWithPrefix("StartScanLocalVideo", "Microlog Kestrel: ");
         }
