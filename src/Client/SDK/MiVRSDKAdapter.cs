@@ -6,10 +6,6 @@ namespace Client.SDK
 {
 	//XiaoMi VR Adapter, support for MiCamera sdk.
 	public class MiVRSDKAdapter : SDKAdapterInterface {
-        public MiVRSDKAdapter() {
-            
-		}
-
         public virtual void ShowReticle(bool isShow) {
 		    GameObject miCamera = GameObject.Find("MiCamera/VRCameraUI");
 		    if (null != miCamera) {

@@ -3,10 +3,6 @@ using UnityEngine;
 namespace Client.SDK
 {
 	public class SDKAdapter  {
-
-        public SDKAdapter() {
-		}
-
 	    private static SDKAdapterInterface _instance = new MiVRSDKAdapter();
         public static SDKAdapterInterface Instance
         {

@@ -15,7 +15,6 @@ namespace Client.Util
 {
     public class FadeUtil : MonoBehaviour
     {
-        public FadeUtil() { }
         private static FadeUtil instance = null;
         public static bool isFading;
         private static float timing;

@@ -10,12 +10,6 @@ namespace Assets.Client.Action
     /// </remarks>
     public class ActionBase
     {
-        
-
-        public ActionBase()
-        {
-        }
-
         public virtual void Perform()
         {
         }
