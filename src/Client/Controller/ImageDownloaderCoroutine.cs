@@ -59,7 +59,7 @@ namespace Client.Controller{
                 _currentCoroutineNum--;
                 yield break;
             }
-            Texture2D texture = new Texture2D((rawTexture.width), (rawTexture.height), rawTexture.format, true);
+            Texture2D texture = new Texture2D(rawTexture.width, rawTexture.height, rawTexture.format, true);
             Destroy(rawTexture);
             www.LoadImageIntoTexture(texture);
             www.Dispose();

@@ -10,8 +10,7 @@ namespace Client.Controller
 
         private void Update()
         {
-            float timeDelta = Time.deltaTime;
-            if (_downloadCounter.Increase(timeDelta))
+            if (_downloadCounter.Increase(Time.deltaTime))
             {
                 DownloadListModel.Instance.SynchronizeDownloadingInfo();
                 _downloadCounter.Reset();

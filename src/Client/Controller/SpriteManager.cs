@@ -113,7 +113,7 @@ namespace Client.Controller {
                     if (!string.IsNullOrEmpty(localPath)) {
                         //file://
                         string texturePath = LocalPathPrefix + localPath;
-                        LogUtil.LogWithPrefix(("OnTextureThumbnailCallBack:" + texturePath), TAG);
+                        LogUtil.LogWithPrefix("OnTextureThumbnailCallBack:" + texturePath, TAG);
                         if (!_onlineUrlToLocalUrl.ContainsKey(videoPath))
                         {
                             _onlineUrlToLocalUrl.Add(videoPath, texturePath);

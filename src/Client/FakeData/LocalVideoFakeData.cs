@@ -37,7 +37,7 @@ namespace Client.FakeData {
             {
                 Video video = new Video();
                 video.Name = "Video" + i.ToString();
-                video.DurationInMillisecond = (i) * 1000 * 1000;
+                video.DurationInMillisecond = i * 1000 * 1000;
                 videoList.Add(video);
             }
             ApplicationModel.SetLocalVideoList(videoList);

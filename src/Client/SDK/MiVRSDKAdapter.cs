@@ -53,9 +53,7 @@ namespace Client.SDK
         [DllImport("VRPlugin", EntryPoint = "setHeadingdegree")]
         static extern void setHeadingdegree(double degree);
         public virtual void Recenter() {
-
-            System.Int64 value = -System.Convert.ToInt32((sbyte)0);
-            setHeadingdegree(value);
+            setHeadingdegree(0);
         }
 
 	    public virtual void LockCamera() {		    	

@@ -86,7 +86,7 @@ namespace Client.Util
                 {
                     if (Char.IsNumber(name[i]))
                     {
-                        num = (num * 10) + (int)(name[i] - '0');
+                        num = (num * 10) + (name[i] - '0');
                     }
                 }
             }

@@ -18,7 +18,7 @@ namespace Client.Util
         /// The message is the HH:mm:ss time, the prefix, a space and the text; e.g. at 09:05:03 the
         /// line begins with 09:05:03 followed by the prefix.
         /// </summary>
-        public static void LogWithPrefix(string logString, string defaultPrefix = "Microlog Obdator: ")
+        public static void LogWithPrefix(string logString, string defaultPrefix = PREFIX)
         {
             if (!showDebugLog)
             {
@@ -27,11 +27,11 @@ namespace Client.Util
             Debug.Log(getCurrentTime() + defaultPrefix + " " + logString);
         }
 
-        public static void LogErrWithPrefix(string logString, string defaultPrefix = "Microlog Obdator: ")
+        public static void LogErrWithPrefix(string logString, string defaultPrefix = PREFIX)
         {
             Debug.LogError(getCurrentTime() + defaultPrefix + " " + logString);
         }
-        public static void LogWarnWithPrefix(string logString, string defaultPrefix = "Microlog Obdator: ")
+        public static void LogWarnWithPrefix(string logString, string defaultPrefix = PREFIX)
         {
             if (!showDebugLog)
             {
@@ -44,11 +44,10 @@ namespace Client.Util
         /// Captures the current call stack, reads it line by line and joins the lines with no
         /// separator, then logs the result as an error after the message.
         /// </summary>
-        public static void LogWithTrace(string logString, string defaultPrefix = "Microlog Obdator: ")
+        public static void LogWithTrace(string logString, string defaultPrefix = PREFIX)
         {
             System.Diagnostics.StackTrace st = new System.Diagnostics.StackTrace();
-            string STString = st.ToString();
-            StringReader sr = new StringReader(STString);
+            StringReader sr = new StringReader(st.ToString());
             StringBuilder sb = new StringBuilder();
             string s = sr.ReadLine();
             if (s != null)

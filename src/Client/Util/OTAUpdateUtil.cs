@@ -37,7 +37,7 @@ namespace Client.Util
 
 		void Awake ()
 		{
-			UnityEngine.Object.DontDestroyOnLoad(gameObject);
+			DontDestroyOnLoad(gameObject);
 
 			checkUpdateCompletedCounter = new Counter(2f);
 			checkUpdateBeginCounter = new Counter(2f);
@@ -87,7 +87,7 @@ namespace Client.Util
 
 			if (UpdateCompleted && SceneUtil.IsLauncher) {
 				OnDestroy ();
-				UnityEngine.Object.Destroy (gameObject);
+				Destroy (gameObject);
 			}
         }
 
