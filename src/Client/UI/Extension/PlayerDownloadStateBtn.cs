@@ -125,7 +125,7 @@ namespace Client.UI.Extension
             {
                 _playBtn.gameObject.SetActive(true);
                 _downloadBtn.gameObject.SetActive(true);
-                this._downloadFinishImageGo.gameObject.SetActive(false);
+                this._downloadFinishImageGo.SetActive(false);
                 this._downloadProgressSlider.gameObject.SetActive(false);
                 this._playBtnRect.localPosition = new Vector3(LEFT_POSITION_OFFSET, 0, 0);
             }
@@ -133,7 +133,7 @@ namespace Client.UI.Extension
             {
                 _playBtn.gameObject.SetActive(true);
                 _downloadBtn.gameObject.SetActive(false);
-                this._downloadFinishImageGo.gameObject.SetActive(false);
+                this._downloadFinishImageGo.SetActive(false);
                 this._downloadProgressSlider.gameObject.SetActive(true);
                 this._playBtnRect.localPosition = new Vector3(LEFT_POSITION_OFFSET, 0, 0);
             }
@@ -141,7 +141,7 @@ namespace Client.UI.Extension
             {
                 _playBtn.gameObject.SetActive(true);
                 _downloadBtn.gameObject.SetActive(false);
-                this._downloadFinishImageGo.gameObject.SetActive(false);
+                this._downloadFinishImageGo.SetActive(false);
                 this._downloadProgressSlider.gameObject.SetActive(false);
                 this._playBtnRect.localPosition = new Vector3(CENTER_POSITION_OFFSET, 0, 0);
             }
@@ -149,7 +149,7 @@ namespace Client.UI.Extension
             {
                 _playBtn.gameObject.SetActive(false);
                 _downloadBtn.gameObject.SetActive(false);
-                this._downloadFinishImageGo.gameObject.SetActive(false);
+                this._downloadFinishImageGo.SetActive(false);
                 this._downloadProgressSlider.gameObject.SetActive(false);
             }
         }

@@ -49,7 +49,7 @@ namespace Client.UI.Extension
                 show = !MovieUI.Instance.gameObject.activeInHierarchy & this._UpdateBufferingState();
             }
 
-            if (show && !_bufferingImage.gameObject.activeInHierarchy)
+            if (show && !_bufferingImage.activeInHierarchy)
             {
                 Quaternion rotation = SDKAdapter.Instance.GetHeadQuaternion();
                 Vector3 position = SDKAdapter.Instance.GetHeadPosition();
@@ -63,7 +63,7 @@ namespace Client.UI.Extension
                 this.transform.rotation = Quaternion.Euler(eulerAngles);
             }
 
-            _bufferingImage.gameObject.SetActive(show);
+            _bufferingImage.SetActive(show);
         }
 
         public void Reset()

@@ -226,12 +226,12 @@ namespace Client.UI.Thor
 
         private void _Init()
         {
-            this._progressImage = base.transform.Find("InnerProgress").GetComponent<Image>();
-            this._curvedEffect = base.transform.Find("InnerProgress").GetComponent<CurvedUIVertexEffect>();
+            this._progressImage = transform.Find("InnerProgress").GetComponent<Image>();
+            this._curvedEffect = transform.Find("InnerProgress").GetComponent<CurvedUIVertexEffect>();
             this._progressImageTransform = this._progressImage.GetComponent<RectTransform>();
 
-            if (base.transform.parent.transform.Find("Menu")!=null)
-                this._menuUI = base.transform.parent.transform.Find("Menu").GetComponent<ThorContentMenuUI>();//交易中心界面桌面、商城有菜单单独滚动条控件
+            if (transform.parent.Find("Menu")!=null)
+                this._menuUI = transform.parent.Find("Menu").GetComponent<ThorContentMenuUI>();//交易中心界面桌面、商城有菜单单独滚动条控件
         }
 
         private void _OnUpdownScroll(float deltaY, float deltaTime)

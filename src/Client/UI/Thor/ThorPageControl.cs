@@ -63,9 +63,9 @@ namespace Client.UI.Thor
             if (null != _scrollBarUI && _cachedGameObject.activeSelf)
             {
                 _scrollBarUI.Scroll(-SCROLL_AMOUNT);
-                if (SceneUtil.CurrentUIType != SceneUtil.UIType.Desktop && transform.parent.transform.Find(NAME_SCROLL_AREA) != null)
+                if (SceneUtil.CurrentUIType != SceneUtil.UIType.Desktop && transform.parent.Find(NAME_SCROLL_AREA) != null)
                 {
-                    transform.parent.transform.Find(NAME_SCROLL_AREA).GetComponent<ThorContentUI>().RecordNow = true;
+                    transform.parent.Find(NAME_SCROLL_AREA).GetComponent<ThorContentUI>().RecordNow = true;
                 }
             }
         }
@@ -75,9 +75,9 @@ namespace Client.UI.Thor
             if (null != _scrollBarUI && _cachedGameObject.activeSelf)
             {
                 _scrollBarUI.Scroll(SCROLL_AMOUNT);
-                if (SceneUtil.CurrentUIType != SceneUtil.UIType.Desktop && transform.parent.transform.Find(NAME_SCROLL_AREA) != null)
+                if (SceneUtil.CurrentUIType != SceneUtil.UIType.Desktop && transform.parent.Find(NAME_SCROLL_AREA) != null)
                 {
-                    transform.parent.transform.Find(NAME_SCROLL_AREA).GetComponent<ThorContentUI>().RecordNow = true;
+                    transform.parent.Find(NAME_SCROLL_AREA).GetComponent<ThorContentUI>().RecordNow = true;
                 }
             }
         }

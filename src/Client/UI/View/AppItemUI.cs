@@ -17,7 +17,7 @@ namespace Client.UI.View
 
         void Awake()
         {
-            _gameobject = base.gameObject;
+            _gameobject = gameObject;
             _appImage = transform.Find("ImageContainer/Image").GetComponent<Image>();
             _text = transform.Find("Text").GetComponent<Text>();
         }
