@@ -68,11 +68,11 @@ namespace Client.UI.Model
 					VideoMainList3DContentData data = null;
 					if (!_cachedResult.TryGetValue(contentItem, out data))
 					{
-						if (contentItem.ContentType == 10)
+						if (contentItem.ContentType == ContentItem.CONTENT_TYPE_ALL_CATEGORIES)
 						{
 							UnityAndroidBridge.GetRemoteAllCategories(contentItem.ID, contentItem.ContentType, StaticValues.IsVideoCenter);
 						}
-						else if (contentItem.ContentType == 9)
+						else if (contentItem.ContentType == ContentItem.CONTENT_TYPE_ALL_ZONE)
 						{
 							ApplicationModel.ZonePageIndex = 1;
 							UnityAndroidBridge.GetRemoteAllZones(contentItem.ID, contentItem.ContentType, ApplicationModel.ZonePageIndex);

@@ -47,8 +47,8 @@ namespace Client.UI.Thor
             if (_downloadRequest != null)
             {
                 LogUtil.LogWithPrefix($"OnHoverIn,DownloadStatus={_downloadRequest.DownloadStatus}", TAG);
-                _resumeBtnGo.SetActive(_downloadRequest.DownloadStatus == 4);
-                _pauseBtnGo.SetActive(_downloadRequest.DownloadStatus == 1);
+                _resumeBtnGo.SetActive(_downloadRequest.DownloadStatus == (long)DownloadStatus.Paused);
+                _pauseBtnGo.SetActive(_downloadRequest.DownloadStatus == (long)DownloadStatus.Resumed);
             }
 
             _hoverGo.SetActive(true);
@@ -72,11 +72,11 @@ namespace Client.UI.Thor
                 _Show();
 
                 transform.localPosition = pos;
-                if (downloadRequest.DownloadType == 2)
+                if (downloadRequest.DownloadType == (long)DownLoadItemType.App)
                 {
                     Icon.sprite = ThorDownloadingUI.Instance.ic_app;
                 }
-                else if (downloadRequest.DownloadType == 1)
+                else if (downloadRequest.DownloadType == (long)DownLoadItemType.Video)
                 {
                     Icon.sprite = ThorDownloadingUI.Instance.ic_video;
                 }
@@ -96,7 +96,7 @@ namespace Client.UI.Thor
         {
             if (_downloadRequest != null)
             {
-                if (_downloadRequest.DownloadStatus == 4)
+                if (_downloadRequest.DownloadStatus == (long)DownloadStatus.Paused)
                 {
                     if (!UnityAndroidBridge.HasNetwork())
                     {
@@ -120,7 +120,7 @@ namespace Client.UI.Thor
                         DownloadListModel.Instance.Resume(_downloadRequest);
                     }
                 }
-                else if (_downloadRequest.DownloadStatus == 1)
+                else if (_downloadRequest.DownloadStatus == (long)DownloadStatus.Resumed)
                 {
                     DownloadListModel.Instance.Pause(_downloadRequest);
                 }
@@ -167,8 +167,8 @@ namespace Client.UI.Thor
                 _size.text =  Formatter.GetFileSizeString(_downloadRequest.TotalSize);
                 _state.text = string.Empty;
 
-                _resumeBtnGo.SetActive(_downloadRequest.DownloadStatus == 4);
-                _pauseBtnGo.SetActive(_downloadRequest.DownloadStatus == 1);
+                _resumeBtnGo.SetActive(_downloadRequest.DownloadStatus == (long)DownloadStatus.Paused);
+                _pauseBtnGo.SetActive(_downloadRequest.DownloadStatus == (long)DownloadStatus.Resumed);
             }
         }
 

@@ -130,15 +130,14 @@ namespace Client.UI.Thor
                     LogUtil.LogWithPrefix("ThorMarketingItemUI OnlineContent", "Microlog Obdator: ");
                     int contentType = _video.OnlineContent.ContentType;
 
-                    if (contentType == 4 || contentType == 3)
+                    if (contentType == ContentItem.CONTENT_TYPE_CONTENT_CATEGORY || contentType == ContentItem.CONTENT_TYPE_ZONE)
                     {
                         StaticValues.LoadingCategoryOrZone = true;
 
-                        ContentItem citem = _video.OnlineContent;
                         ApplicationModel.LastContentItem = _video.OnlineContent;
                         VideoListModelManager.Instance.LoadVideoListModel(_video.OnlineContent);
                         
-                        if (contentType == 4)
+                        if (contentType == ContentItem.CONTENT_TYPE_CONTENT_CATEGORY)
                         {
                             UnityAndroidBridge.RecordCount(Constants.CATEGORY_APP_STORE_CATE, Constants.KEY_APP_KEY_PREFIX + _video.OnlineContent.ID);
                         }
@@ -242,7 +241,7 @@ namespace Client.UI.Thor
             {
                 return null;
             }
-            if (_video.OnlineContent.ContentType == 3)
+            if (_video.OnlineContent.ContentType == ContentItem.CONTENT_TYPE_ZONE)
             {
                 ZoneResItem _zoneResItem = _video.OnlineContent as ZoneResItem;
                 return _zoneResItem.Logo;
@@ -275,7 +274,7 @@ namespace Client.UI.Thor
                 {
                     int contentType = _video.OnlineContent.ContentType;
 
-                    if(contentType == 3)
+                    if(contentType == ContentItem.CONTENT_TYPE_ZONE)
                     {
                         _transLayer.SetActive(true);
 
@@ -291,7 +290,7 @@ namespace Client.UI.Thor
                         if(null != textureUrl)
                             SetLogoTexture(SpriteManager.Instance.GetTexture(textureUrl));
                     }
-                    else if(contentType == 4)
+                    else if(contentType == ContentItem.CONTENT_TYPE_CONTENT_CATEGORY)
                     {
                         _transLayer.SetActive(false);
 
@@ -448,7 +447,7 @@ namespace Client.UI.Thor
         /// <param name="score">Score.</param>
         private float _CalculateFillAmount(float score)
         {
-            score = Mathf.Clamp(score, (float)0, (float)5);
+            score = Mathf.Clamp(score, 0f, 5f);
             int start = _startLoc[(int)score];
             score = ((score - (int)score) * 26 + start) / 169 ;
             return score;
