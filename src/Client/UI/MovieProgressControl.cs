@@ -54,7 +54,7 @@ namespace Client.UI
                 int totalDuration = this._GetTotalDuration();
                 if(totalDuration != 0)
                 {
-                    this._slider.value = (float)_mMediaPlayerCtrl.GetSeekPosition() / (float)totalDuration;
+                    this._slider.value = (float)_mMediaPlayerCtrl.GetSeekPosition() / totalDuration;
                 }
                 else
                 {
@@ -83,7 +83,7 @@ namespace Client.UI
 
                 if(totalDuration != 0)
                 {
-                    this._slider.value = (float)currentPosition / (float)totalDuration;
+                    this._slider.value = (float)currentPosition / totalDuration;
                 }
                 else
                 {
@@ -189,7 +189,7 @@ namespace Client.UI
         public void UpdateProgress()
         {
             int totalDuration = this._GetTotalDuration();
-            this._slider.value = totalDuration != 0 ? (float)this._mMediaPlayerCtrl.GetSeekPosition() / (float)totalDuration : 0.0f;
+            this._slider.value = totalDuration != 0 ? (float)this._mMediaPlayerCtrl.GetSeekPosition() / totalDuration : 0.0f;
         }
 
         public void ShowPreview(bool isShow)

@@ -13,7 +13,7 @@ namespace Client.UI.Extension
             refreshBtn = transform.Find("RefreshBtn").GetComponent<Button>();
             loadingImageGo = transform.Find("loadingImage").gameObject;
             refreshBtn.onClick.RemoveAllListeners();
-            refreshBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(this._OnClickRefreshBtn));
+            refreshBtn.onClick.AddListener(_OnClickRefreshBtn);
         }
 
         private void OnEnable()

@@ -38,7 +38,7 @@ namespace Client.UI.Layout
 
         private string _BoundToString(Bounds bounds)
         {
-            return string.Format(string.Format("x:{0}, y:{1}", bounds.center.x.ToString("F5"), bounds.center.y.ToString("F5")));
+            return string.Format("x:{0}, y:{1}", bounds.center.x.ToString("F5"), bounds.center.y.ToString("F5"));
         }
     }
 }

@@ -233,11 +233,7 @@ namespace Client.UI.Model
         //获取下载中的视频item
         public DownloadRequestJson FindDownloadRequest(long videoID)
         {
-            DownloadRequestJson result = null;
-
-            result = _downloadingJsons.Find(dr =>dr.RemoteId == videoID);
-
-            return result;
+            return _downloadingJsons.Find(dr =>dr.RemoteId == videoID);
         }
 
         public bool IsInDownloadingList(long videoID,out float downloadProgress)
@@ -255,7 +251,7 @@ namespace Client.UI.Model
             return false;
         }
 
-        [System.ObsoleteAttribute("逻辑有问题,在已下载列表未必真的已经下载等待安装,不要使用")]
+        [System.Obsolete("逻辑有问题,在已下载列表未必真的已经下载等待安装,不要使用")]
         public bool IsInDownloadList(long videoID, out float downloadProgress)
         {
             downloadProgress = 0f;

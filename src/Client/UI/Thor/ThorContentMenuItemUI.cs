@@ -21,7 +21,7 @@ namespace Client.UI.Thor
         private Text _text;
         private Image _image;
         private Image _hoverImage;
-        private CurvedUIVertexEffect _vertetEffect;
+        private CurvedUIVertexEffect _vertexEffect;
 
         // Event handler
         public void OnHoverIn()
@@ -44,7 +44,7 @@ namespace Client.UI.Thor
             _image.color = isHighlight ? UIUtil.BUTTON_SELECTED_COLOR : UIUtil.MENU_DEFAULT_BACKGROUND_COLOR;
             // Rebuild the CurvedUI geometry after the color change so the curved graphic is
             // regenerated with the new color.
-            _vertetEffect.ReconstructGraphic();
+            _vertexEffect.ReconstructGraphic();
         }
         public void Show(bool isShow)
         {
@@ -90,7 +90,7 @@ namespace Client.UI.Thor
             _hoverGameObject = transform.Find("Hover").gameObject;
             _text = transform.Find("Text").GetComponent<Text>();
             _image = transform.GetComponent<Image>();
-            _vertetEffect = transform.GetComponent<CurvedUIVertexEffect>();
+            _vertexEffect = transform.GetComponent<CurvedUIVertexEffect>();
             _hoverImage = _hoverGameObject.GetComponent<Image>();
         }
     }

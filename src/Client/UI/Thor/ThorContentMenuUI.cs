@@ -35,24 +35,24 @@ namespace Client.UI.Thor
                 if (_menus[menuIndex].MenuName == "全部专区")
                 {
                     SceneUtil.IsCategoryOrZone = true;
-                    Client.ByAndroid.Bridge.UnityAndroidBridge.RecordCount(Constants.CATEGORY_VIDEO_CENTER, Constants.KEY_VIDEO_ALL_ZONE);
+                    UnityAndroidBridge.RecordCount(Constants.CATEGORY_VIDEO_CENTER, Constants.KEY_VIDEO_ALL_ZONE);
                 }
                 else if (_menus[menuIndex].MenuName == "全部分类")
                 {
                         SceneUtil.IsCategoryOrZone = true;
                     if (SceneUtil.CurrentUIType == SceneUtil.UIType.AppLauncher)
                     {
-                        ByAndroid.Bridge.UnityAndroidBridge.RecordCount(Constants.CATEGORY_APP_STORE, Constants.KEY_APP_STORE_ALL_CLARIFICATION_CLICKED);
+                        UnityAndroidBridge.RecordCount(Constants.CATEGORY_APP_STORE, Constants.KEY_APP_STORE_ALL_CLARIFICATION_CLICKED);
                     }
                     else if (SceneUtil.CurrentUIType == SceneUtil.UIType.VideoLauncher)
                     {
-                        ByAndroid.Bridge.UnityAndroidBridge.RecordCount(Constants.CATEGORY_VIDEO_CENTER, Constants.KEY_VIDEO_CENTER_ALL_CLARIFICATION_CLICKED);
+                        UnityAndroidBridge.RecordCount(Constants.CATEGORY_VIDEO_CENTER, Constants.KEY_VIDEO_CENTER_ALL_CLARIFICATION_CLICKED);
                     }
                 }
 
                 HighlightButtonGroup(menuIndex);
 
-                MenuIndexChanged = _menuIndex == menuIndex ? false : true;
+                MenuIndexChanged = _menuIndex != menuIndex;
                 _menuIndex = menuIndex;
 
                 if (isVideoCenter)
@@ -78,7 +78,7 @@ namespace Client.UI.Thor
             {
                 for (int idx=0; idx < MENU_NUM; idx++)
                 {
-                    _menus[idx].Highlight((idx == menuIndex));
+                    _menus[idx].Highlight(idx == menuIndex);
                 }
             }
         }
@@ -133,7 +133,6 @@ namespace Client.UI.Thor
         {
             if(transform.Find(string.Format("MenuItem{0}", ApplicationModel.LastMenuIndex.ToString())).GetComponent<ThorContentMenuItemUI>()!=null)
             {
-                var menuItem = transform.Find(string.Format("MenuItem{0}", ApplicationModel.LastMenuIndex.ToString())).GetComponent<ThorContentMenuItemUI>();
                 SceneUtil.VideoLauncherMenuItemsRecordData[ApplicationModel.LastMenuIndex] = recordData;
             }
         }

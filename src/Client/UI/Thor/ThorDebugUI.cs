@@ -49,10 +49,9 @@ namespace Client.UI.Thor
             float lerp = Time.deltaTime / (0.5f + Time.deltaTime);
             float currentFPS = 1 / Time.deltaTime;
             fps = Mathf.Lerp(fps, currentFPS, lerp);
-            Text o = _rightoutput;
             string str = string.Format("FPS:{0}, Horizontal Angle:{1}", Mathf.RoundToInt(fps).ToString(), current.ToString("0.0"));
             _leftoutput.text = str;
-            o.text = str;
+            _rightoutput.text = str;
         }
 
         void _CheckCanvasCamera()

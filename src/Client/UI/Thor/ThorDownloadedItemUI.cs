@@ -59,24 +59,24 @@ namespace Client.UI.Thor
             {
                 if (UnityAndroidBridge.isAppInstalled(_downloadRequest.ExtraData.PackageName))
                 {
-                    _downloadedText.text = string.Format("已安装");
+                    _downloadedText.text = "已安装";
 
                 }
                 else
                 {
                     if (!UnityAndroidBridge.IsSilentInstallServiceAlived())
                     {
-                        _downloadedText.text = string.Format("错误"); 
+                        _downloadedText.text = "错误"; 
                     }
                     else
                     {
-                        _downloadedText.text = string.Format("安装中");
+                        _downloadedText.text = "安装中";
                     }
                 }
             }
             else
             {
-                _downloadedText.text = string.Format("已下载");
+                _downloadedText.text = "已下载";
             }
             this._hoverGo.SetActive(false);
         }

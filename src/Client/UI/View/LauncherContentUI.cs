@@ -222,7 +222,7 @@ namespace Client.UI.View
             VideoListModel contentModel = VideoListModelManager.Instance.CurrentVideoListModel;
             _pages[_currentPageIndex % 2].Show(true, _currentPageIndex, contentModel);
             _pages[(_currentPageIndex + 1) % 2].Show(false, _currentPageIndex, contentModel);
-            _pages[(_currentPageIndex) % 2].EnableHoverEffect(true);
+            _pages[_currentPageIndex % 2].EnableHoverEffect(true);
 
             var controlButtonUI = LauncherControllButtonUI.Instance;
             if (null != controlButtonUI)
