@@ -17,9 +17,9 @@ namespace Client.UI.Disc
             float menuLeftOffsetX = ApplicationModel.IsOnlineVideo() ? 0 : 400;
             _rect.localPosition = new Vector3(menuLeftOffsetX, 0, 0);
 
-            menuLeftOffsetX = ApplicationModel.IsOnlineVideo() ? 1600 : 800;
+            float backgroundWidth = ApplicationModel.IsOnlineVideo() ? 1600 : 800;
             _backgroundRect = transform.parent.Find("Background").GetComponent<RectTransform>();
-            _backgroundRect.sizeDelta = new Vector2(menuLeftOffsetX, _backgroundRect.sizeDelta.y);
+            _backgroundRect.sizeDelta = new Vector2(backgroundWidth, _backgroundRect.sizeDelta.y);
         }
     }
 }

@@ -45,11 +45,6 @@ namespace Client.UI.Model
             }
         }
 
-        public AppLauncherMenuModel()
-        {
-
-        }
-
         public event System.Action OnDataChanged;
 
         public event System.Action<int> OnSelMenuChanged;
@@ -84,8 +79,7 @@ namespace Client.UI.Model
         {
             if (_appMainList3DContent != null)
             {
-                List<ContentItem> returnData = _appMainList3DContent.GetContentItemList(0);
-                return returnData;
+                return _appMainList3DContent.GetContentItemList(0);
             }
             else
             {
@@ -186,10 +180,10 @@ namespace Client.UI.Model
         /// </summary>
         private void _ConstructLocaters()
         {
-            float distan = -0.9f;
+            float x = -0.9f;
             float firstHeight = 0.25f;
             float lefTopY = 0.1f;
-            float rowHangHeight = -0.1f;
+            float rowHeight = -0.1f;
             Vector2 objSize = new Vector2(0.33f, 0.35f);
             _boundArray = new Bounds[7];
             float locater = lefTopY;
@@ -197,12 +191,12 @@ namespace Client.UI.Model
             {
                 if (i == 0)
                 {
-                    _boundArray[i] = new Bounds(new Vector3(distan, firstHeight), objSize);
+                    _boundArray[i] = new Bounds(new Vector3(x, firstHeight), objSize);
                 }
                 else
                 {
-                    _boundArray[i] = new Bounds(new Vector3(distan, locater), objSize);
-                    locater = locater + rowHangHeight;
+                    _boundArray[i] = new Bounds(new Vector3(x, locater), objSize);
+                    locater = locater + rowHeight;
                 }
             }
         }

@@ -44,22 +44,22 @@ namespace Client.UI.Model
         /// </summary>
         Bounds[] _preDefinedBounds = new Bounds[]
                                      {
-                                             new Bounds(new UnityEngine.Vector3(-0.09f, -0.043f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(-0.03f, -0.043f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(0.03f, -0.043f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(0.09f, -0.043f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(-0.09f, -0.09f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(-0.03f, -0.09f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(0.03f, -0.09f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(0.09f, -0.09f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(-0.09f, -0.137f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(-0.03f, -0.137f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(0.03f, -0.137f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(0.09f, -0.137f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(-0.09f, -0.184f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(-0.03f, -0.184f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(0.03f, -0.184f), UnityEngine.Vector3.zero),
-                                             new Bounds(new UnityEngine.Vector3(0.09f, -0.184f), UnityEngine.Vector3.zero)
+                                             new Bounds(new Vector3(-0.09f, -0.043f), Vector3.zero),
+                                             new Bounds(new Vector3(-0.03f, -0.043f), Vector3.zero),
+                                             new Bounds(new Vector3(0.03f, -0.043f), Vector3.zero),
+                                             new Bounds(new Vector3(0.09f, -0.043f), Vector3.zero),
+                                             new Bounds(new Vector3(-0.09f, -0.09f), Vector3.zero),
+                                             new Bounds(new Vector3(-0.03f, -0.09f), Vector3.zero),
+                                             new Bounds(new Vector3(0.03f, -0.09f), Vector3.zero),
+                                             new Bounds(new Vector3(0.09f, -0.09f), Vector3.zero),
+                                             new Bounds(new Vector3(-0.09f, -0.137f), Vector3.zero),
+                                             new Bounds(new Vector3(-0.03f, -0.137f), Vector3.zero),
+                                             new Bounds(new Vector3(0.03f, -0.137f), Vector3.zero),
+                                             new Bounds(new Vector3(0.09f, -0.137f), Vector3.zero),
+                                             new Bounds(new Vector3(-0.09f, -0.184f), Vector3.zero),
+                                             new Bounds(new Vector3(-0.03f, -0.184f), Vector3.zero),
+                                             new Bounds(new Vector3(0.03f, -0.184f), Vector3.zero),
+                                             new Bounds(new Vector3(0.09f, -0.184f), Vector3.zero)
                                      };
 
         public IEnumerator<Bounds> GetBoundsEnumerator(int page)
@@ -192,8 +192,8 @@ namespace Client.UI.Model
             //如果应用中心没有初始化过
             if (StaticValues.thorAppCenterUi == null)
             {
-                UnityEngine.GameObject thorAppCenterRoot = UnityEngine.GameObject.FindWithTag("AppCenter");
-                UnityEngine.GameObject thorAppCenter = thorAppCenterRoot.transform.GetChild(0).gameObject;
+                GameObject thorAppCenterRoot = GameObject.FindWithTag("AppCenter");
+                GameObject thorAppCenter = thorAppCenterRoot.transform.GetChild(0).gameObject;
 
                 thorAppCenter.SetActive(true);
 
@@ -213,8 +213,8 @@ namespace Client.UI.Model
             //如果视频中心没有初始化过
             if (StaticValues.thorVideoCenterUi == null)
             {
-                UnityEngine.GameObject thorVideoCenterRoot = UnityEngine.GameObject.FindWithTag("VideoCenter");
-                UnityEngine.GameObject thorVideoCenter = thorVideoCenterRoot.transform.GetChild(0).gameObject;
+                GameObject thorVideoCenterRoot = GameObject.FindWithTag("VideoCenter");
+                GameObject thorVideoCenter = thorVideoCenterRoot.transform.GetChild(0).gameObject;
 
                 thorVideoCenter.SetActive(true);
 
@@ -228,7 +228,7 @@ namespace Client.UI.Model
         /// A null object is ignored and raises no event; otherwise the app is appended after the
         /// existing entries with no duplicate check.
         /// </summary>
-        public void OnAppInfoAdd(UnityEngine.AndroidJavaObject data)
+        public void OnAppInfoAdd(AndroidJavaObject data)
         {
             if (data != null)
             {
@@ -273,7 +273,7 @@ namespace Client.UI.Model
         /// fixed tiles, so the result is the tiles followed by exactly the received apps. A null
         /// object leaves the current list as it is and raises no event.
         /// </summary>
-        public void SetData(UnityEngine.AndroidJavaObject data)
+        public void SetData(AndroidJavaObject data)
         {
             if (data != null)
             {
@@ -281,7 +281,7 @@ namespace Client.UI.Model
                 _InitAppList();
                 for (int i = 0; i < size; i++)
                 {
-                    UnityEngine.AndroidJavaObject temp = data.Call<UnityEngine.AndroidJavaObject>("get", i);
+                    AndroidJavaObject temp = data.Call<AndroidJavaObject>("get", i);
                     LocalInstalledAppInfo appData = new LocalInstalledAppInfo(temp);
                     _appList.Add(appData);
                 }

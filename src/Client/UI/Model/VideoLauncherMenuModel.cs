@@ -32,10 +32,6 @@ namespace Client.UI.Model
         private MainListContentAdapter _appMainList3DContent;
         private static VideoLauncherMenuModel _instance;
 
-        public VideoLauncherMenuModel()
-        {
-        }
-
         public event Action OnDataChanged;
 
         public event Action<int> OnSelMenuChanged;
@@ -55,10 +51,10 @@ namespace Client.UI.Model
             yield return _contentItem;
             if (_videoMainList3DContent != null)
             {
-                var enumrator = _videoMainList3DContent.GetContentItemEnumerator();
-                while (enumrator.MoveNext())
+                var enumerator = _videoMainList3DContent.GetContentItemEnumerator();
+                while (enumerator.MoveNext())
                 {
-                    yield return enumrator.Current;
+                    yield return enumerator.Current;
                 }
             }
         }

@@ -24,10 +24,6 @@ namespace Client.UI.Model
         private MainListContentAdapter _contentWrapper;
         private static VrDesktopMarketListModel _instance;
 
-        public VrDesktopMarketListModel()
-        {
-        }
-
         public event Action OnDataChanged;
 
         public void ResetData(AndroidJavaObject data)
@@ -84,14 +80,14 @@ namespace Client.UI.Model
         {
             if (_contentWrapper != null)
             {
-                var _listEnumrator = _contentWrapper.GetContentItemEnumerator(page);
-                while (_listEnumrator.MoveNext())
+                var enumerator = _contentWrapper.GetContentItemEnumerator(page);
+                while (enumerator.MoveNext())
                 {
-                    Video aData = _ConstructVideo(_listEnumrator.Current);
+                    Video video = _ConstructVideo(enumerator.Current);
                     // OnlineContent keeps the whole item, since _ConstructVideo copies only the
                     // name.
-                    aData.OnlineContent = _listEnumrator.Current;
-                    yield return aData;
+                    video.OnlineContent = enumerator.Current;
+                    yield return video;
                 }
             }
         }
@@ -107,9 +103,9 @@ namespace Client.UI.Model
 
         private Video _ConstructVideo(ContentItem contentItem)
         {
-            Video aData = new Video();
-            aData.Name = contentItem.Name;
-            return aData;
+            Video video = new Video();
+            video.Name = contentItem.Name;
+            return video;
         }
 
         public new static VrDesktopMarketListModel Instance
